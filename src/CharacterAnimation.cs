@@ -1,0 +1,11 @@
+/*
+ * Forwards every AttackComplete call on this object to the static MAIN_PEDESTRIAN.AttackComplete.
+ */
+using UnityEngine;
+using ZENVOVIK.Pedestrian;
+
+public class CharacterAnimation : MonoBehaviour {
+	public void AttackComplete(){
+		MAIN_PEDESTRIAN.AttackComplete();
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public enum InteractionButtonType
+{
+	None,
+	People,
+	Vehicle,
+	Building,
+	GunStore,
+	Restaurant,
+	DanceBar,
+	Blast,
+}

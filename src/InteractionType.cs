@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum InteractionType
+{
+	None,
+	PlantTimerBomb,
+	ShowMiddleFinger,
+	Slap,
+	Punch,
+	Dance
+}

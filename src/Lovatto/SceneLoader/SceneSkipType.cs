@@ -1,0 +1,8 @@
+namespace Lovatto.SceneLoader{
+	public enum SceneSkipType {
+		Button,
+		Instant,
+		InstantComplete,
+		AnyKey
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum MissionEvent
+{
+	None,
+	PickPed,
+	DropPed
+}

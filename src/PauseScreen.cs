@@ -1,0 +1,42 @@
+/*
+ * Pause menu. The sensitivity slider loads from and saves to PlayerPrefs "Sensitivity" and calls
+ * MAIN_PEDESTRIAN.UpdateSensitivity after each save. The other buttons load the main menu, open
+ * the store page, or clear SceneConnector.PAUSE_MODE.
+ */
+using UnityEngine;
+using ZENVOVIK;
+using UnityEngine.UI;
+using ZENVOVIK.Pedestrian;
+
+public class PauseScreen : MonoBehaviour 
+{
+	[SerializeField]
+	private Slider m_SensitivitySlider;
+
+	void OnEnable()
+	{
+		// A missing key reads as 0.
+		m_SensitivitySlider.value = PlayerPrefs.GetFloat ("Sensitivity");
+	}
+
+	public void OnSensitivityChange()
+	{
+		PlayerPrefs.SetFloat ("Sensitivity", m_SensitivitySlider.value);
+		MAIN_PEDESTRIAN.UpdateSensitivity ();
+	}
+		
+	public void OnMainMenuClick()
+	{
+		Application.LoadLevel ("MainMenu");
+	}
+
+	public void OnRateUsClick()
+	{
+		Application.OpenURL ("market://details?id=" + SuperConfigurator.BUNDLE_IDENTIFIER);
+	}
+
+	public void OnResumeClick()
+	{
+		SceneConnector.PAUSE_MODE = false;
+	}
+}

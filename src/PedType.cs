@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.AI;
+
+public enum PedType
+{
+	None,
+	Rescue,
+}

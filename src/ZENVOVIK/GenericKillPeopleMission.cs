@@ -1,0 +1,69 @@
+using UnityEngine;
+
+namespace ZENVOVIK {
+    public class GenericKillPeopleMission : GenericMission {
+
+        enum cOwnState {
+            saveactualKilledPeople,
+            killingPeople,
+            finishing
+        }
+
+        cOwnState ownState;
+
+        float totalPeopleTarget;
+
+        public int peopleTarget = 1;
+
+        protected override void LoadGenericSpecifics()
+        {
+
+        }
+
+        override public void Reset()
+        {
+            totalPeopleTarget = PedestrianManager.KILLED_PEOPLE_SINCE_LAST_RESTART + peopleTarget;
+            ownState = cOwnState.saveactualKilledPeople;
+        }
+
+        override protected void DoWorkingThings()
+        {
+            switch (ownState) {
+
+            case cOwnState.saveactualKilledPeople:
+
+                totalPeopleTarget = PedestrianManager.KILLED_PEOPLE_SINCE_LAST_RESTART + peopleTarget;
+
+                UIManager.Instance.Mission.PlayMissionInfoAnimation(false);
+                ownState = cOwnState.killingPeople;
+
+                break;
+
+            case cOwnState.killingPeople:
+
+                float cashLeft = totalPeopleTarget - PedestrianManager.KILLED_PEOPLE_SINCE_LAST_RESTART;
+
+                if (cashLeft <= 0.0f)
+                    cashLeft = 0.0f;
+                if (cashLeft > 0.0f)
+                {
+                    UIManager.Instance.Mission.ShowMissionInformation(cashLeft + " pedestrian left!");
+                }
+                else
+                {
+                    ownState = cOwnState.finishing;
+                }
+
+                break;
+
+            case cOwnState.finishing:
+
+                ownState = cOwnState.killingPeople;
+
+                Finish();
+
+                break;
+            }
+        }
+    }
+}

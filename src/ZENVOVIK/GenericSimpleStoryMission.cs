@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace ZENVOVIK {
+    public class GenericSimpleStoryMission : GenericMission {
+
+        protected override void LoadGenericSpecifics()
+        {
+
+        }
+
+        override protected void DoWorkingThings()
+        {
+            Finish();
+        }
+    }
+}
