@@ -2,7 +2,7 @@
  * Forwards every AttackComplete call on this object to the static MAIN_PEDESTRIAN.AttackComplete.
  */
 using UnityEngine;
-using ZENVOVIK.Pedestrian;
+using static ZENVOVIK.Pedestrian;
 
 public class CharacterAnimation : MonoBehaviour {
 	public void AttackComplete(){

@@ -6,7 +6,7 @@
  * game scene. Hero 2 costs 5000 CONFIG_SAVER cash or a run of rewarded videos.
  */
 using UnityEngine;
-using ZENVOVIK.ConfigSaver;
+using static ZENVOVIK.ConfigSaver;
 using UnityEngine.UI;
 
 public class CharacterSelection : MonoBehaviour {

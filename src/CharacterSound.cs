@@ -3,7 +3,7 @@
  * OnFootSound.
  */
 using UnityEngine;
-using ZENVOVIK.Pedestrian;
+using static ZENVOVIK.Pedestrian;
 using ZENVOVIK;
 
 public class CharacterSound : MonoBehaviour

@@ -3,9 +3,9 @@
  * enters the bar; with less than 1000 it opens the in-app screen instead.
  */
 using UnityEngine;
-using ZENVOVIK.Pedestrian;
-using ZENVOVIK.ConfigSaver;
-using ZENVOVIK.MissionManager;
+using static ZENVOVIK.Pedestrian;
+using static ZENVOVIK.ConfigSaver;
+using static ZENVOVIK.MissionManager;
 using ZENVOVIK;
 
 public class DanceBarEntryUI : MonoBehaviour

@@ -2,7 +2,7 @@
  * Forwards AttackComplete on this object to MAIN_PEDESTRIAN.AttackComplete.
  */
 using UnityEngine;
-using ZENVOVIK.Pedestrian;
+using static ZENVOVIK.Pedestrian;
 
 public class GAme_vfx : MonoBehaviour {
 	public void AttackComplete () {

@@ -20,7 +20,7 @@ public class GunShop : MonoBehaviour {
 	private void Update()
 	{
 		if (m_GunOwner.GetAlive () && !m_AudioSource.isPlaying) {
-			if (m_GunOwner.AIState == PedestrianAIState.IDLE) {
+			if (m_GunOwner.AIState == Pedestrian.cAIState.peace) {
 				if (m_CurrentAudioTimer >= m_RandomAudioTimer) {
 					m_RandomAudioTimer = Random.Range (10f, 20f);
 					m_CurrentAudioTimer = 0f;

@@ -9,7 +9,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using ZENVOVIK;
-using ZENVOVIK.ConfigSaver;
+using static ZENVOVIK.ConfigSaver;
 using UnityEngine.UI;
 
 public class GunStore : MonoBehaviour

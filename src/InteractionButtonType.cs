@@ -10,4 +10,5 @@ public enum InteractionButtonType
 	Restaurant,
 	DanceBar,
 	Blast,
+	FastTravel,
 }

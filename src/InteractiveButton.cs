@@ -4,8 +4,7 @@
  * still on when it comes back.
  */
 using UnityEngine;
-using ZENVOVIK.Vehicle;
-using ZENVOVIK.Pedestrian;
+using static ZENVOVIK.Pedestrian;
 
 public class InteractiveButton : MonoBehaviour
 {

@@ -5,9 +5,9 @@
  * cost, also closes this screen and sets PlayerPrefs "ads".
  */
 using UnityEngine;
-using ZENVOVIK.ConfigSaver;
+using static ZENVOVIK.ConfigSaver;
 using UnityEngine.UI;
-using ZENVOVIK.Pedestrian;
+using static ZENVOVIK.Pedestrian;
 
 public class MedPack : MonoBehaviour
 {

@@ -9,11 +9,11 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using ZENVOVIK.Pedestrian;
+using static ZENVOVIK.Pedestrian;
 using ZENVOVIK;
 using System.IO;
-using ZENVOVIK.MissionManager;
-using ZENVOVIK.ConfigSaver;
+using static ZENVOVIK.MissionManager;
+using static ZENVOVIK.ConfigSaver;
 
 public class MissionUI : MonoBehaviour
 {

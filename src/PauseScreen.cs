@@ -6,7 +6,7 @@
 using UnityEngine;
 using ZENVOVIK;
 using UnityEngine.UI;
-using ZENVOVIK.Pedestrian;
+using static ZENVOVIK.Pedestrian;
 
 public class PauseScreen : MonoBehaviour 
 {

@@ -3,10 +3,10 @@
  * then credits CONFIG_SAVER and saves, while Update keeps the god-ray image spinning.
  */
 using UnityEngine;
-using ZENVOVIK.Pedestrian;
+using static ZENVOVIK.Pedestrian;
 using UnityEngine.UI;
-using ZENVOVIK.MissionManager;
-using ZENVOVIK.ConfigSaver;
+using static ZENVOVIK.MissionManager;
+using static ZENVOVIK.ConfigSaver;
 
 public class PurchaseSuccess : MonoBehaviour
 {

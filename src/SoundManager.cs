@@ -14,6 +14,7 @@ public class SoundManager : MonoBehaviour
 
     [SerializeField]
     AudioClip m_PopUpAudio;
+    public AudioClip footStep;
 
     public static SoundManager Instance
     {

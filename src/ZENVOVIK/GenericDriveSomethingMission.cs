@@ -36,7 +36,7 @@ namespace ZENVOVIK {
 
             case cOwnState.driving:
 
-                if (MainManager.MAIN_MANAGER.mainCharacter.controllableType != GenericControllable.cControllableType.character)
+                if (MainManager.MAIN_MANAGER.mainCharacter.controllableType != GenericControllable.cControllableType.pedestrian)
                 {
                     bool weCanUseSomething = false;
                     if (weCanUseACar && MainManager.MAIN_MANAGER.mainCharacter.controllableType == GenericControllable.cControllableType.car)

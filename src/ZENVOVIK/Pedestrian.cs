@@ -1,12 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using ZENVOVIK;
-using BasicToolsUI;
-using BasicTools;
-using MONO;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using PixelCrushers.DialogueSystem;
 using UnityStandardAssets.CrossPlatformInput;
 using UnityStandardAssets.Cameras;
 
@@ -641,6 +637,11 @@ namespace ZENVOVIK
 			{
 				AIState = cAIState.killing;
 			}
+		}
+
+		public void AttackComplete()
+		{
+			attacking = false;
 		}
 
 		public bool Hit(Vector3 pos, float speed, float damage, bool freeCashGivers, bool showBlood, bool hideOnDiying, string zone)

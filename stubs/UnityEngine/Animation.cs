@@ -1,0 +1,187 @@
+// Stand-in for Unity's Animator and legacy Animation (Unity is not on this machine): no clips or
+// poses; they keep parameters and the current state, whose normalizedTime runs 1 per second of play.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum HumanBodyBones
+    {
+        Hips, LeftUpperLeg, RightUpperLeg, LeftLowerLeg, RightLowerLeg, LeftFoot, RightFoot,
+        Spine, Chest, Neck, Head, LeftShoulder, RightShoulder, LeftUpperArm, RightUpperArm,
+        LeftLowerArm, RightLowerArm, LeftHand, RightHand
+    }
+
+    public enum AvatarIKGoal
+    {
+        LeftFoot, RightFoot, LeftHand, RightHand
+    }
+
+    public struct AnimatorStateInfo
+    {
+        private readonly string m_Name;
+        private readonly float m_NormalizedTime;
+
+        internal AnimatorStateInfo(string name, float normalizedTime)
+        {
+            m_Name = name;
+            m_NormalizedTime = normalizedTime;
+        }
+
+        public float normalizedTime { get { return m_NormalizedTime; } }
+
+        public bool IsName(string name)
+        {
+            return m_Name == name;
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        private readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
+        private readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
+        private readonly Dictionary<string, int> m_Ints = new Dictionary<string, int>();
+        private readonly Dictionary<AvatarIKGoal, Vector3> m_IKPositions = new Dictionary<AvatarIKGoal, Vector3>();
+        private readonly Dictionary<AvatarIKGoal, Quaternion> m_IKRotations = new Dictionary<AvatarIKGoal, Quaternion>();
+        private readonly Dictionary<AvatarIKGoal, float> m_IKPositionWeights = new Dictionary<AvatarIKGoal, float>();
+        private readonly Dictionary<AvatarIKGoal, float> m_IKRotationWeights = new Dictionary<AvatarIKGoal, float>();
+        // Bones handed out by GetBoneTransform, with the pose the animation puts back every frame.
+        [NonSerialized]
+        private readonly Dictionary<Transform, Quaternion> m_Bones = new Dictionary<Transform, Quaternion>();
+        private string m_State = "";
+        private float m_NormalizedTime;
+
+        public float speed { get; set; } = 1f;
+        public bool applyRootMotion { get; set; }
+
+        public void SetFloat(string name, float value) { m_Floats[name] = value; }
+        public float GetFloat(string name) { return m_Floats.TryGetValue(name, out float v) ? v : 0f; }
+        public void SetBool(string name, bool value) { m_Bools[name] = value; }
+        public bool GetBool(string name) { return m_Bools.TryGetValue(name, out bool v) && v; }
+        public void SetInteger(string name, int value) { m_Ints[name] = value; }
+        public int GetInteger(string name) { return m_Ints.TryGetValue(name, out int v) ? v : 0; }
+
+        // Without an explicit time, asking for the state already playing keeps it running.
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        {
+            Enter(stateName, normalizedTime);
+        }
+
+        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1,
+            float normalizedTimeOffset = float.NegativeInfinity)
+        {
+            Enter(stateName, normalizedTimeOffset);
+        }
+
+        private void Enter(string stateName, float normalizedTime)
+        {
+            if (!float.IsNegativeInfinity(normalizedTime))
+            {
+                m_NormalizedTime = normalizedTime;
+            }
+            else if (stateName != m_State)
+            {
+                m_NormalizedTime = 0f;
+            }
+            m_State = stateName;
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            return new AnimatorStateInfo(m_State, m_NormalizedTime);
+        }
+
+        public bool IsInTransition(int layerIndex)
+        {
+            return false;
+        }
+
+        // The descendant named after the bone, bare ("Chest") or rig-prefixed ("mixamorig:Chest").
+        public Transform GetBoneTransform(HumanBodyBones humanBoneId)
+        {
+            Transform bone = FindBone(transform, humanBoneId.ToString());
+            if (bone != null && !m_Bones.ContainsKey(bone))
+            {
+                m_Bones[bone] = bone.localRotation;
+            }
+            return bone;
+        }
+
+        private static Transform FindBone(Transform parent, string bone)
+        {
+            for (int i = 0; i < parent.childCount; i++)
+            {
+                Transform child = parent.GetChild(i);
+                if (child.name == bone || child.name.EndsWith(":" + bone, StringComparison.Ordinal))
+                {
+                    return child;
+                }
+                Transform found = FindBone(child, bone);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { m_IKPositions[goal] = goalPosition; }
+        public Vector3 GetIKPosition(AvatarIKGoal goal) { return m_IKPositions.TryGetValue(goal, out Vector3 v) ? v : Vector3.zero; }
+        public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { m_IKRotations[goal] = goalRotation; }
+        public Quaternion GetIKRotation(AvatarIKGoal goal) { return m_IKRotations.TryGetValue(goal, out Quaternion q) ? q : Quaternion.identity; }
+        public void SetIKPositionWeight(AvatarIKGoal goal, float value) { m_IKPositionWeights[goal] = value; }
+        public float GetIKPositionWeight(AvatarIKGoal goal) { return m_IKPositionWeights.TryGetValue(goal, out float v) ? v : 0f; }
+        public void SetIKRotationWeight(AvatarIKGoal goal, float value) { m_IKRotationWeights[goal] = value; }
+        public float GetIKRotationWeight(AvatarIKGoal goal) { return m_IKRotationWeights.TryGetValue(goal, out float v) ? v : 0f; }
+
+        // The animation pass: the state's time moves on and the bones get their animated pose back
+        // (so LateUpdate offsets on a bone do not pile up, as in Unity).
+        private void Update()
+        {
+            m_NormalizedTime += Time.deltaTime * speed;
+            foreach (KeyValuePair<Transform, Quaternion> bone in m_Bones)
+            {
+                if (bone.Key)
+                {
+                    bone.Key.localRotation = bone.Value;
+                }
+            }
+        }
+    }
+
+    public class AnimationState
+    {
+        public string name { get; internal set; }
+        public float speed { get; set; } = 1f;
+    }
+
+    // Legacy animation: one state per clip name crossfaded to; foreach gives the states.
+    public class Animation : Behaviour, IEnumerable
+    {
+        [NonSerialized]
+        private readonly List<AnimationState> m_States = new List<AnimationState>();
+        [NonSerialized]
+        private AnimationState m_Playing;
+
+        public void CrossFade(string animation, float fadeLength)
+        {
+            m_Playing = m_States.Find(s => s.name == animation);
+            if (m_Playing == null)
+            {
+                m_Playing = new AnimationState { name = animation };
+                m_States.Add(m_Playing);
+            }
+        }
+
+        public bool IsPlaying(string name)
+        {
+            return m_Playing != null && m_Playing.name == name;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return m_States.GetEnumerator();
+        }
+    }
+}
