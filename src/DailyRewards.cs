@@ -18,8 +18,7 @@ public class DailyRewards : MonoBehaviour {
     }
 
     void Start () {
-
-
+        rewardCanvas = GetComponent<Canvas>();
     }
 
 	

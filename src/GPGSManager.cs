@@ -57,7 +57,10 @@ public class GPGSManager : MonoBehaviour
 
     void LogIn()
     {
-
+        Social.localUser.Authenticate((bool success) =>
+        {
+            Debug.Log("Login " + success);
+        });
     }
 
     /// <summary>

@@ -1,5 +1,5 @@
 /*
- * Hides the exit canvas at start. NoPressed closes the application, and LikePressed opens a social
+ * Hides the exit canvas at start; OnExitPressed shows it and YesPressed hides it again. NoPressed closes the application, and LikePressed opens a social
  * page in the browser.
  */
 using UnityEngine;
@@ -16,14 +16,11 @@ public class exitgame : MonoBehaviour {
 
     public void OnExitPressed()
     {
-        
-
-
+        exitCanvas.enabled = true;
     }
     public void YesPressed()
     {
-        
-
+        exitCanvas.enabled = false;
     }
     public void LikePressed()
     {
