@@ -18,6 +18,8 @@ public class SuperHero : MonoBehaviour {
 	{
 		m_PedestrianSound = GetComponent<PedestrianSound> ();
 		m_CanRescuePed = true;
+		UIManager.Instance.pickPedButton.GetComponent<UnityEngine.UI.Button> ().onClick.AddListener (PickPed);
+		UIManager.Instance.dropPedButton.GetComponent<UnityEngine.UI.Button> ().onClick.AddListener (DropPed);
 	}
 	private void Update()
 	{

@@ -113,6 +113,7 @@ namespace ZENVOVIK
                         if (!crowdList[i].GetAlive())
                         {
                             Fail();
+                            return;
                         }
                     }
 

@@ -25,6 +25,7 @@ namespace ZENVOVIK {
         float counterBeforeRealFinish = 4.0f;
         override public void Reset()
         {
+            base.Reset();
             counterBeforeRealFinish = 0;
             counterDriving = 0;
             ownState = cOwnState.driving;

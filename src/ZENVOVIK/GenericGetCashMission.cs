@@ -25,6 +25,7 @@ namespace ZENVOVIK {
 
         override public void Reset()
         {
+            base.Reset();
             if (ConfigSaver.CONFIG_SAVER != null)
                 actualCash = ConfigSaver.CONFIG_SAVER.parameters.actualTotalCash;
             totalCashTarget = actualCash + cashTarget;

@@ -22,6 +22,7 @@ namespace ZENVOVIK {
 
         override public void Reset()
         {
+            base.Reset();
             totalPeopleTarget = PedestrianManager.KILLED_PEOPLE_SINCE_LAST_RESTART + peopleTarget;
             ownState = cOwnState.saveactualKilledPeople;
         }

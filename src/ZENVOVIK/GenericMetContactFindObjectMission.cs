@@ -34,6 +34,7 @@ namespace ZENVOVIK {
 
         override public void Reset()
         {
+            base.Reset();
             counterBeforeRealFinish = 0;
             counterFinding = 120;
             contactOrMoneyObject.gameObject.SetActive(false);

@@ -339,6 +339,8 @@ namespace ZENVOVIK {
 
                     AnalyticsManager.Instance.OnMissionOver();
 
+                    UIManager.Instance.RecieveCash(missionPayment);
+
                     GPGSManager.Instance.MissionComplete(index);
 
                     missionState = MissionState.done;

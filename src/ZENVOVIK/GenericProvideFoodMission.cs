@@ -30,6 +30,7 @@ namespace ZENVOVIK {
 
         override public void Reset()
         {
+            base.Reset();
             FoodProvidingPlace.SetActive(false);
             if (getVehicleLastPositionOnReseting)
             {

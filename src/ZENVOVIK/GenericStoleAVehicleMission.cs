@@ -29,6 +29,7 @@ namespace ZENVOVIK {
 
         override public void Reset()
         {
+			base.Reset();
 			vehicleToStole.gameObject.SetActive (false);
             vehicleToStole.transform.position = vehicleBasePosition;
             vehicleToStole.transform.rotation = vehicleBaseRotation;

@@ -98,6 +98,7 @@ public class GenericTimeBombBlastMission : GenericAssassinMission {
 			for (int i = 0; i < crowdList.Count; i++) {
 				if (!crowdList [i].GetAlive ()) {
 					Fail ();
+					return;
 				}
 			}
 			for (int i = 0; i < enemyList.Count; i++) {

@@ -80,7 +80,7 @@ namespace ZENVOVIK
 
                 actualEnabledMission = missionList[randMission];
 
-                PlayerManager.Instance.playerData.currentMission = randMission;
+                PlayerManager.Instance.playerData.currentMission = randMission + 1;
             }
             else
             {
