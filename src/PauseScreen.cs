@@ -1,5 +1,5 @@
 /*
- * Pause menu. The sensitivity slider loads from and saves to PlayerPrefs "Sensitivity" and calls
+ * Pause menu. Enabling it sets SceneConnector.PAUSE_MODE. The sensitivity slider loads from and saves to PlayerPrefs "Sensitivity" and calls
  * MAIN_PEDESTRIAN.UpdateSensitivity after each save. The other buttons load the main menu, open
  * the store page, or clear SceneConnector.PAUSE_MODE.
  */
@@ -17,6 +17,7 @@ public class PauseScreen : MonoBehaviour
 	{
 		// A missing key reads as 0.
 		m_SensitivitySlider.value = PlayerPrefs.GetFloat ("Sensitivity");
+		SceneConnector.PAUSE_MODE = true;
 	}
 
 	public void OnSensitivityChange()

@@ -3149,7 +3149,7 @@ namespace ZENVOVIK
 				UIManager.Instance.flyBoostButton.SetActive(false);
 				UIManager.Instance.landButton.SetActive(false);
 				UIManager.Instance.pickPedButton.SetActive(false);
-				UIManager.Instance.dropPedButton.SetActive(true);
+				UIManager.Instance.dropPedButton.SetActive(false);
 			}
 		}
 
