@@ -19,11 +19,5 @@ namespace ZENVOVIK
         public int[] listOfDoneMissions = new int[MAX_MISSIONS];
         public int[] listOfUnlockedWeapons = new int[MAX_WEAPONS];
         public int[] listOfUnlockedProperties = new int[MAX_PROPERTIES];
-
-        public ConfigParameters()
-        {
-            // A new game owns the first gun of the weapons container; the rest are bought.
-            listOfUnlockedWeapons[0] = 1;
-        }
     }
 }
