@@ -689,16 +689,20 @@ namespace Example
             Mission<GenericSimpleStoryMission>(manager, 7, "The city needs a hero.");
             Pedestrian gangster = AiPed(world, "Gangster", V(0, 0, 45), Pedestrian.cVisualType.male, true, bleed);
             Pedestrian bystander = AiPed(world, "Bystander", V(4, 0, 45), Pedestrian.cVisualType.female, false, bleed);
+            Pedestrian passerby = AiPed(world, "Passerby", V(8, 0, 45), Pedestrian.cVisualType.male, false, bleed);
             gangster.gameObject.SetActive(false);
             bystander.gameObject.SetActive(false);
-            Mission<GenericAssassinMission>(manager, 8, "Kill the gangster, spare the bystander.", "enemyList", new[] { gangster }, "crowdList", new[] { bystander });
+            passerby.gameObject.SetActive(false);
+            Pedestrian[] crowd = { bystander, passerby };
+            Mission<GenericAssassinMission>(manager, 8, "Kill the gangster, spare the bystanders.", "enemyList", new[] { gangster }, "crowdList", crowd);
             // The hero's interaction ray reads the tag of the body it hits (the Rigidbody's object:
             // "BlastTrigger"), the timer bomb the tag of the collider ("BlastObj").
             GameObject target = Box(world, "BlastTarget", V(15, 1.05f, -20), V(4, 2, 4), "BlastTrigger", true);
             Add<Rigidbody>(target).isKinematic = true;
             Box(target, "Body", V(15, 1.05f, -20), V(2, 2, 2), "BlastObj");
+            // The time-bomb mission guards the same gangster and crowd (one mission runs at a time).
             Mission<GenericTimeBombBlastMission>(manager, 9, "Blow up the marked target with a timer bomb.",
-                "m_BlastObj", Add<BlastObj>(target, "controllableType", GenericControllable.cControllableType.blastableObj));
+                "enemyList", new[] { gangster }, "crowdList", crowd, "m_BlastObj", Add<BlastObj>(target, "controllableType", GenericControllable.cControllableType.blastableObj));
             GameObject point = Box(world, "RescuePoint", V(15, 1.05f, 35), V(4, 2, 4), "RescuePoint", true);
             Node(point, "MapIcon", V(15, 50, 35));
             RescueMission rescue = Mission<RescueMission>(manager, 10, "Carry the citizens to safety.", "m_RescuePoint", point.transform,
