@@ -1,0 +1,441 @@
+// Hero jobs (JOBS.md G1-G13) from their input to their result, and the rules they rest on.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityStandardAssets.CrossPlatformInput;
+using Xunit;
+using ZENVOVIK;
+
+namespace Game.Tests
+{
+    public class HeroTests : GameTest
+    {
+        static Pedestrian Hero { get { return Pedestrian.MAIN_PEDESTRIAN; } }
+
+        static Transform Part(string path)
+        {
+            return Hero.transform.Find(path);
+        }
+
+        static GameObject Ui(string path)
+        {
+            return GameObject.Find("Canvas").transform.Find(path).gameObject;
+        }
+
+        static Transform World(string path)
+        {
+            return GameObject.Find("World").transform.Find(path);
+        }
+
+        static bool Plays(Pedestrian ped, string clip)
+        {
+            return ped.transform.Find("PedBase").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(clip);
+        }
+
+        static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.05f)
+        {
+            Assert.True(Vector3.Distance(expected, actual) <= tolerance, "expected " + expected + ", was " + actual);
+        }
+
+        // A virtual button held for some frames, then released.
+        static void Hold(string button, int frames = 2)
+        {
+            CrossPlatformInputManager.SetButtonDown(button);
+            EngineHost.RunFrames(frames);
+            CrossPlatformInputManager.SetButtonUp(button);
+            EngineHost.RunFrames(1);
+        }
+
+        static void Stick(float vertical)
+        {
+            CrossPlatformInputManager.SetAxis("Joystick_Vertical", vertical);
+        }
+
+        // An animation event of the hero's clips, called as the clip would.
+        static void Event(ActionType action)
+        {
+            Part("PedBase").GetComponent<PedestrianAnimator>().PerformAction((int)action);
+        }
+
+        static void Place(Vector3 at, float yaw = 0f)
+        {
+            Hero.transform.position = at;
+            Hero.transform.rotation = Quaternion.Euler(0f, yaw, 0f);
+            EngineHost.RunFrames(4);
+        }
+
+        // The street pedestrians PedestrianManager linked to the spawners near the hero.
+        static Pedestrian[] StreetPeds()
+        {
+            return UnityEngine.Object.FindObjectsOfType<Pedestrian>().Where(p => p.weAreAI && p.LinkedSpawner).ToArray();
+        }
+
+        // The game with the weapons a save has unlocked ("101": rifle and bazooka).
+        static void LoadGameWith(string unlocked)
+        {
+            ConfigSaver.LoadIfNotExists();
+            for (int i = 0; i < unlocked.Length; i++)
+            {
+                ConfigSaver.CONFIG_SAVER.parameters.listOfUnlockedWeapons[i] = unlocked[i] - '0';
+            }
+            ConfigSaver.CONFIG_SAVER.SaveConfig();
+            ConfigSaver.CONFIG_SAVER = null;
+            LoadGame();
+        }
+
+        static void Arm(string unlocked)
+        {
+            LoadGameWith(unlocked);
+            Hold("ChangeWeapon");
+            EngineHost.RunSeconds(1.2f);
+        }
+
+        static int SavedCash()
+        {
+            ConfigSaver.CONFIG_SAVER = null;
+            ConfigSaver.LoadIfNotExists();
+            return ConfigSaver.CONFIG_SAVER.parameters.actualTotalCash;
+        }
+
+        // The gun in the hero's hand ("-" for none); the HUD shows its picture.
+        static string Gun()
+        {
+            foreach (Transform gun in Part("Weapons/WeaponsContainer"))
+            {
+                if (gun.gameObject.activeSelf)
+                {
+                    Assert.Same(gun.GetComponent<GenericWeapon>().gunSprite, WeaponManager.WEAPON_MANAGER.gunImage.sprite);
+                    return gun.name;
+                }
+            }
+            return "-";
+        }
+
+        static string FlyButtons()
+        {
+            UIManager ui = UIManager.Instance;
+            return string.Join(",", new[] { ui.flyButton, ui.flyBoostButton, ui.landButton }.Where(b => b.activeSelf).Select(b => b.name));
+        }
+
+        // Attack1Button unarmed starts the web clip; its SpiderHandStart event fires the strand.
+        static void FireWeb()
+        {
+            Hold("Attack1Button");
+            Assert.True(Plays(Hero, "SpiderHandStart"));
+            Event(ActionType.SpiderHandStart);
+        }
+
+        [Theory]
+        [InlineData(1, 1.81f)]
+        [InlineData(2, 1.7f)]
+        public void SceneStartSpawnsTheChosenHeroUnderTheCameraAndIcons(int chosen, float height)
+        {
+            PlayerPrefs.SetInt("Player", chosen);
+            EngineHost.LoadScene(Constant.GAME_SCENE);
+            EngineHost.RunFrames(2);
+
+            GameObject hero = GameObject.Find("MainPedestrian");
+            Assert.Same(hero, Hero.gameObject);
+            Assert.Same(Hero, MainManager.MAIN_MANAGER.mainCharacter);
+            Near(World("PlayerSpawnPoint2").position, hero.transform.position);
+            Assert.Same(Part("mainFocus"), Camera.main.transform.parent);
+            Assert.NotNull(Part("PedBase/Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine/Hero" + chosen + "Suit"));
+            Assert.Null(Part("PedBase/Hero" + chosen + "Mesh"));
+            Assert.NotNull(Part("PedBase/Hero" + (3 - chosen) + "Mesh"));
+            Assert.Equal(height, hero.GetComponent<BoxCollider>().size.y);
+
+            hero.transform.position = new Vector3(300f, 0f, 0f);
+            EngineHost.RunFrames(1);
+            Near(new Vector3(170f, 50f, 0f), World("GunStore/MapIcon").position);
+        }
+
+        [Theory]
+        [InlineData(0, 100, "RunForward", 0f, 6f)]
+        [InlineData(0, 60, "walking 0", 0f, 2f)]
+        [InlineData(0, -100, "RunBackward", 0f, -4f)]
+        [InlineData(-100, 0, "strafeLeft", -2f, 0f)]
+        [InlineData(100, 0, "strafeRight", 2f, 0f)]
+        public void JoystickMovesTheHeroWithClipAndFootsteps(int dx, int dy, string clip, float vx, float vz)
+        {
+            LoadGame();
+            JoystickArea area = Ui("GameUI/JoystickArea").GetComponent<JoystickArea>();
+            area.OnPointerDown(new PointerEventData { position = new Vector2(200f, 200f) });
+            area.OnDrag(new PointerEventData { position = new Vector2(200f + dx, 200f + dy) });
+            EngineHost.RunSeconds(1f);
+
+            Near(new Vector3(vx, 0f, vz), Hero.transform.position);
+            Assert.True(Plays(Hero, clip));
+            Assert.False(UIManager.Instance.shootButtonContainer.activeSelf);
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<AudioSource>(), s => s.gameObject == Hero.gameObject && s.clip != null);
+
+            area.OnPointerUp(new PointerEventData { position = new Vector2(200f + dx, 200f + dy) });
+            EngineHost.RunSeconds(0.5f);
+            Near(new Vector3(vx, 0f, vz), Hero.transform.position, 0.15f);
+            Assert.True(Plays(Hero, "vincent@idlenormal"));
+            Assert.True(UIManager.Instance.shootButtonContainer.activeSelf);
+        }
+
+        [Fact]
+        public void HeroOffTheGroundFallsAndWalksAgainOnceGrounded()
+        {
+            LoadGame();
+            Place(new Vector3(0f, 15f, 0f));
+            Stick(1f);
+            EngineHost.RunSeconds(0.5f);
+            Assert.Equal(Pedestrian.cPedState.falling, Hero.pedState);
+            Assert.True(Plays(Hero, "Falling"));
+            Near(new Vector3(0f, 15f, 0f), Hero.transform.position);
+
+            Hero.transform.position = Vector3.zero;
+            EngineHost.RunSeconds(0.5f);
+            Assert.Equal(Pedestrian.cPedState.running, Hero.pedState);
+            Assert.True(Hero.transform.position.z > 2f);
+        }
+
+        [Fact]
+        public void WadingIntoTheWaterSwimsAtRunSpeedWithActionsOff()
+        {
+            LoadGame();
+            Place(new Vector3(-39.5f, 0f, -40f), 270f);
+            Stick(0.6f);
+            EngineHost.RunSeconds(0.5f);
+            Assert.True(Hero.Swimming);
+            Assert.True(Plays(Hero, "Swim_Crawl"));
+            float x = Hero.transform.position.x;
+            EngineHost.RunSeconds(1f);
+            Assert.Equal(x - 6f, Hero.transform.position.x, 2);
+
+            Hold("Attack1Button");
+            Assert.False(Hero.attacking);
+        }
+
+        [Fact]
+        public void FlyTakesOffBoostsAndLandsSwappingTheHudButtons()
+        {
+            LoadGame();
+            Assert.Equal("FlyButton", FlyButtons());
+            Hold("Fly");
+            Assert.Equal("FlyBoostButton,LandButton", FlyButtons());
+            EngineHost.RunSeconds(7f);
+            Assert.Equal(30f, Hero.transform.position.y, 2);
+            Assert.Equal(Pedestrian.cPedState.fly, Hero.pedState);
+            Assert.True(Plays(Hero, "FlyBlend"));
+
+            Stick(1f);
+            EngineHost.RunSeconds(1f);
+            Assert.Equal(30f, Hero.transform.position.z, 1);
+            Assert.True(Part("FlyEffect").gameObject.activeSelf);
+            CrossPlatformInputManager.SetButtonDown("FlyBoost");
+            EngineHost.RunSeconds(1f);
+            Assert.True(Hero.transform.position.z > 75f);
+            CrossPlatformInputManager.SetButtonUp("FlyBoost");
+            float z = Hero.transform.position.z;
+            EngineHost.RunSeconds(1f);
+            Assert.Equal(z + 30f, Hero.transform.position.z, 1);
+
+            Stick(0f);
+            Hold("Land");
+            Assert.Equal("FlyButton", FlyButtons());
+            Assert.Equal(Pedestrian.cPedState.falling, Hero.pedState);
+            Assert.True(Hero.GetComponent<Rigidbody>().useGravity);
+        }
+
+        // Facing the "Building" tower 25 m ahead, or open ground.
+        [Theory]
+        [InlineData(0f, true)]
+        [InlineData(180f, false)]
+        public void WebZipsTheHeroToABuildingOrRetractsOnAMiss(float yaw, bool hit)
+        {
+            LoadGame();
+            Place(new Vector3(3f, 0f, 0f), yaw);
+            FireWeb();
+            EngineHost.RunSeconds(3f);
+
+            Assert.False(Part("FireWeb").gameObject.activeSelf);
+            Assert.False(Hero.throwWeb);
+            Assert.Equal(hit, Hero.isClimbing);
+            Assert.Equal(hit ? 25f : 0f, Hero.transform.position.z, 1);
+            Assert.True(Plays(Hero, hit ? "Climb" : "SpiderHandEnd"));
+        }
+
+        // Climbs at x = 3: above x = 0 the rooftop's ExitBuilding trigger stops the dismount ray.
+        [Fact]
+        public void AfterTheWebHitTheHeroClimbsAndDismountsOnTheRoof()
+        {
+            LoadGame();
+            Place(new Vector3(3f, 0f, 0f));
+            FireWeb();
+            EngineHost.RunSeconds(3f);
+            Assert.False(UIManager.Instance.powerButton.activeSelf);
+
+            Stick(1f);
+            EngineHost.RunSeconds(4f);
+            Assert.True(Plays(Hero, "Climb"));
+            Assert.Equal(10.2f, Hero.transform.position.y, 1);
+            EngineHost.RunSeconds(5f);
+            Assert.False(Hero.canClimb);
+            Assert.True(Plays(Hero, "Vine Top Dismount"));
+            Assert.True(UIManager.Instance.powerButton.activeSelf);
+
+            Stick(0f);
+            EngineHost.RunSeconds(1f);
+            Event(ActionType.Climb);
+            EngineHost.RunFrames(2);
+            Assert.False(Hero.isClimbing);
+            Assert.NotEqual(Pedestrian.cPedState.falling, Hero.pedState);
+            Assert.True(Hero.transform.position.z > 25f && Hero.transform.position.y > 19f);
+        }
+
+        [Theory]
+        [InlineData("101", "Rifle,Bazooka,-,Rifle")]
+        [InlineData("010", "Grenade,-,Grenade")]
+        [InlineData("111", "Rifle,Grenade,Bazooka,-")]
+        [InlineData("000", "-,-")]
+        public void ChangeWeaponCyclesUnlockedGunsThenHolstersAndUseHandsHolsters(string unlocked, string cycle)
+        {
+            LoadGameWith(unlocked);
+            string seen = string.Join(",", cycle.Split(',').Select(_ =>
+            {
+                Hold("ChangeWeapon");
+                EngineHost.RunSeconds(1.2f);
+                return Gun();
+            }));
+            Assert.Equal(cycle, seen);
+
+            Hold("UseHands");
+            EngineHost.RunSeconds(1.2f);
+            Assert.Equal("-", Gun());
+        }
+
+        [Fact]
+        public void RifleFireKillsAPedestrianForCashAndAKill()
+        {
+            Arm("100");
+            Pedestrian ped = StreetPeds()[0];
+            Place(ped.transform.position + new Vector3(0f, 0f, -6f));
+            Hold("Attack1Button", 25);
+            EngineHost.RunSeconds(0.5f);
+
+            Assert.False(ped.GetAlive());
+            Assert.Equal(1, PlayerPrefs.GetInt("Kill"));
+            Assert.True(Ui("CashRecieved").activeSelf);
+            Assert.Equal(200, SavedCash());
+        }
+
+        [Theory]
+        [InlineData(false, 45f, true, 200)]
+        [InlineData(true, 45f, true, 0)]
+        [InlineData(false, 45f, false, 0)]
+        [InlineData(false, 1f, true, 0)]
+        public void KillRewardOnlyForPeacefulPedestrians(bool gangster, float speed, bool freeCashGivers, int reward)
+        {
+            LoadGame();
+            Pedestrian ped = StreetPeds()[0];
+            if (gangster)
+            {
+                ped = World("Gangster").GetComponent<Pedestrian>();
+                ped.gameObject.SetActive(true);
+                EngineHost.RunFrames(1);
+            }
+            ped.Hit(ped.transform.position, speed, 150f, freeCashGivers, false, false, "Test");
+            EngineHost.RunFrames(1);
+
+            Assert.Equal(speed < 2f, ped.GetAlive());
+            Assert.Equal(reward / 200, PlayerPrefs.GetInt("Kill"));
+            Assert.Equal(reward, SavedCash());
+        }
+
+        // No gravity in the stand-in: the grenade flies its launch line, so it is thrown at a wall 3 m off.
+        [Fact]
+        public void GrenadeBlastKillsPedestriansInItsRadiusOnly()
+        {
+            Arm("010");
+            Pedestrian near = StreetPeds()[0], far = StreetPeds()[1];
+            Place(new Vector3(0f, 0f, 22f));
+            near.transform.position = new Vector3(2f, 0f, 23f);
+            Hold("Attack1Button");
+            Assert.True(Plays(Hero, "GrenadeThrow"));
+            Event(ActionType.ThrowGrenade);
+            EngineHost.RunSeconds(1f);
+
+            Assert.True(Logged("hit : Grenade  Tower"));
+            Assert.False(near.GetAlive());
+            Assert.True(far.GetAlive());
+            Assert.Equal(200, SavedCash());
+            Assert.Equal("Grenade", Gun());
+        }
+
+        // The missile's collider comes on after 0.2 s (8 m), so the car is 14 m off.
+        [Fact]
+        public void BazookaMissileBlowsUpTheCarItHits()
+        {
+            Arm("001");
+            GameObject truck = World("FoodTruck").gameObject;
+            Place(new Vector3(-8f, 0f, -4f), 180f);
+            Hold("Attack1Button");
+            Assert.False(WeaponManager.WEAPON_MANAGER.canShootBazooka);
+            EngineHost.RunSeconds(1f);
+
+            Assert.False(truck.activeSelf);
+            Assert.Equal(1, PlayerPrefs.GetInt("CarBlast"));
+            Assert.True(WeaponManager.WEAPON_MANAGER.canShootBazooka);
+        }
+
+        // Street pedestrians attack or flee (a coin toss); a dance-bar dancer dances on request (the bar
+        // entered as the entry screen's video reward does, through EnterDanceBarOnWatchVideo).
+        [Theory]
+        [InlineData("Slap", false, "SlapWithoutGun", 99f)]
+        [InlineData("MiddleFinger", false, "FingerWithoutGun", 100f)]
+        [InlineData("DanceRequest", true, "vincent@idlenormal", 100f)]
+        public void InteractionButtonsProvokeOrMakeDance(string button, bool dancer, string clip, float life)
+        {
+            LoadGame();
+            Pedestrian ped = StreetPeds()[0];
+            if (dancer)
+            {
+                Hero.EnterDanceBarOnWatchVideo();
+                ped = World("DanceBarInterior/Dancer1").GetComponent<Pedestrian>();
+            }
+            Place(ped.transform.position + new Vector3(0f, 0f, -1.2f));
+            Assert.True(ped.isPlayerNearBy);
+            Assert.False(Plays(ped, "Dancing"));
+            Hold(button);
+            Assert.True(Plays(Hero, clip));
+            EngineHost.RunSeconds(2.5f);
+
+            Assert.Equal(life, ped.life);
+            Assert.Equal(dancer, Plays(ped, "Dancing"));
+            Assert.Equal(!dancer, ped.AIState == Pedestrian.cAIState.killing || ped.triyingToScape);
+        }
+
+        // The plant clip's events show the bomb and set it searching; it ticks 2 s after sticking, blows 3 s later.
+        [Theory]
+        [InlineData(15f, -22f, "BlastTarget", true)]
+        [InlineData(-8f, -23f, "FoodTruck", true)]
+        [InlineData(3f, 23f, "Tower", false)]
+        public void TimerBombSticksToVehiclesAndBlastObjectsAndBlowsThemUp(float x, float z, string target, bool sticks)
+        {
+            LoadGame();
+            GameObject goal = World(target).gameObject;
+            Place(new Vector3(x, 0f, z));
+            Hold("TimerBomb");
+            Assert.True(Plays(Hero, "PlantBomb"));
+            Part("PedBase").GetComponent<PedestrianAnimator>().EnableObject((int)ActionType.PlantTimerBomb);
+            Event(ActionType.PlantTimerBomb);
+            EngineHost.RunSeconds(1f);
+
+            Transform bomb = Part("TimerBomb") ?? goal.transform.Find("TimerBomb");
+            AudioSource sound = bomb.GetComponent<AudioSource>();
+            AudioClip fixing = sound.clip;
+            Assert.Equal(sticks, bomb.parent == goal.transform);
+            EngineHost.RunSeconds(2f);
+            Assert.Equal(sticks, sound.clip != fixing && sound.isPlaying);
+            EngineHost.RunSeconds(3f);
+
+            Assert.Equal(!sticks, goal.activeSelf);
+            Assert.Equal(!sticks, bomb.gameObject.activeSelf);
+            Assert.Same(Hero.transform, bomb.parent);
+            Assert.Equal(target == "FoodTruck" ? 1 : 0, PlayerPrefs.GetInt("CarBlast"));
+        }
+    }
+}
