@@ -1,7 +1,8 @@
 /*
- * Pause menu. Enabling it sets SceneConnector.PAUSE_MODE. The sensitivity slider loads from and saves to PlayerPrefs "Sensitivity" and calls
- * MAIN_PEDESTRIAN.UpdateSensitivity after each save. The other buttons load the main menu, open
- * the store page, or clear SceneConnector.PAUSE_MODE.
+ * Pause menu. Enabling it sets SceneConnector.PAUSE_MODE. The sensitivity slider loads from and
+ * saves to PlayerPrefs "Sensitivity" and calls MAIN_PEDESTRIAN.UpdateSensitivity after each save.
+ * The other buttons load the main menu, open the store page, or resume; leaving for the menu and
+ * resuming both clear SceneConnector.PAUSE_MODE.
  */
 using UnityEngine;
 using ZENVOVIK;
@@ -28,6 +29,7 @@ public class PauseScreen : MonoBehaviour
 		
 	public void OnMainMenuClick()
 	{
+		SceneConnector.PAUSE_MODE = false;
 		Application.LoadLevel ("MainMenu");
 	}
 

@@ -3256,6 +3256,7 @@ namespace ZENVOVIK
 		{
 			transform.parent = null;
 			BasicFunctions.DesactivateChildsRigidBody(transform);
+			life = 0;
 			DisableOnDamage();
 			alive = false;
 		}
