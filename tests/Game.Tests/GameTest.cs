@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityStandardAssets.CrossPlatformInput;
 using ZENVOVIK;
 
 namespace Game.Tests
@@ -35,6 +36,36 @@ namespace Game.Tests
             PlayerPrefs.SetInt("Player", 1);
             EngineHost.LoadScene(Constant.GAME_SCENE);
             EngineHost.RunFrames(2);
+        }
+
+        protected static bool RunUntil(Func<bool> done, float seconds)
+        {
+            for (int i = 0; i < seconds / 0.02f && !done(); i++)
+            {
+                EngineHost.RunFrames(1);
+            }
+            return done();
+        }
+
+        // A virtual button pressed for one frame, then released.
+        protected static void Press(string button)
+        {
+            CrossPlatformInputManager.SetButtonDown(button);
+            EngineHost.RunFrames(1);
+            CrossPlatformInputManager.SetButtonUp(button);
+            EngineHost.RunFrames(1);
+        }
+
+        protected static int SavedCash()
+        {
+            ConfigSaver.CONFIG_SAVER = null;
+            ConfigSaver.LoadIfNotExists();
+            return ConfigSaver.CONFIG_SAVER.parameters.actualTotalCash;
+        }
+
+        protected static GameObject Ui(string path)
+        {
+            return GameObject.Find("Canvas").transform.Find(path).gameObject;
         }
 
         protected static bool Logged(string text)

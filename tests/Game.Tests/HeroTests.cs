@@ -17,11 +17,6 @@ namespace Game.Tests
             return Hero.transform.Find(path);
         }
 
-        static GameObject Ui(string path)
-        {
-            return GameObject.Find("Canvas").transform.Find(path).gameObject;
-        }
-
         static Transform World(string path)
         {
             return GameObject.Find("World").transform.Find(path);
@@ -88,13 +83,6 @@ namespace Game.Tests
             LoadGameWith(unlocked);
             Hold("ChangeWeapon");
             EngineHost.RunSeconds(1.2f);
-        }
-
-        static int SavedCash()
-        {
-            ConfigSaver.CONFIG_SAVER = null;
-            ConfigSaver.LoadIfNotExists();
-            return ConfigSaver.CONFIG_SAVER.parameters.actualTotalCash;
         }
 
         // The gun in the hero's hand ("-" for none); the HUD shows its picture.

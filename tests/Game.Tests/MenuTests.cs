@@ -36,13 +36,6 @@ namespace Game.Tests
             EngineHost.RunFrames(1);
         }
 
-        protected static int SavedCash()
-        {
-            ConfigSaver.CONFIG_SAVER = null;
-            ConfigSaver.LoadIfNotExists();
-            return ConfigSaver.CONFIG_SAVER.parameters.actualTotalCash;
-        }
-
         protected static T Find<T>() where T : UnityEngine.Object
         {
             return UnityEngine.Object.FindObjectOfType<T>();

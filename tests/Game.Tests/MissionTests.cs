@@ -29,15 +29,6 @@ namespace Game.Tests
             return UI.transform.Find(panel).gameObject.activeSelf;
         }
 
-        static bool RunUntil(Func<bool> done, float seconds)
-        {
-            for (int i = 0; i < seconds / 0.02f && !done(); i++)
-            {
-                EngineHost.RunFrames(1);
-            }
-            return done();
-        }
-
         static T Find<T>(string name) where T : Component
         {
             return GameObject.Find(name).GetComponent<T>();
@@ -82,14 +73,6 @@ namespace Game.Tests
             Assert.False(mission.gameObject.activeSelf);
             UI.OnOkButtonClick();
             Assert.Same(mission, NextContract());
-        }
-
-        static void Press(string button)
-        {
-            CrossPlatformInputManager.SetButtonDown(button);
-            EngineHost.RunFrames(1);
-            CrossPlatformInputManager.SetButtonUp(button);
-            EngineHost.RunFrames(1);
         }
 
         // The hero walks up to a car's door and presses the vehicle button.

@@ -21,28 +21,6 @@ namespace Game.Tests
             return GameObject.Find("World").transform.Find(path).gameObject;
         }
 
-        static GameObject Ui(string path)
-        {
-            return GameObject.Find("Canvas").transform.Find(path).gameObject;
-        }
-
-        static bool RunUntil(Func<bool> done, float seconds)
-        {
-            for (int i = 0; i < seconds / 0.02f && !done(); i++)
-            {
-                EngineHost.RunFrames(1);
-            }
-            return done();
-        }
-
-        static void Press(string button)
-        {
-            CrossPlatformInputManager.SetButtonDown(button);
-            EngineHost.RunFrames(1);
-            CrossPlatformInputManager.SetButtonUp(button);
-            EngineHost.RunFrames(1);
-        }
-
         // The hero steps to the left of a vehicle and presses the vehicle button.
         static void GetIn(Transform vehicle)
         {
