@@ -89,7 +89,7 @@ namespace Game.Tests
     public class MenuTests : MenuTest
     {
         const string Cash = "MenuCanvas/CashText", Select = "MenuCanvas/CharacterSelection/";
-        const string Store = "market://details?id=com.samplestudio.vicespiderropehero";
+        const string Store = "market://details?id=";
         const string AdList = "http://ads.example/files/inhouseads.php";
 
         [Fact]
@@ -133,7 +133,7 @@ namespace Game.Tests
             LoadMenu();
             object target = type == typeof(PauseScreen) ? Example.Scenes.Root("PauseScreen").AddComponent<PauseScreen>() : Find(type);
             type.GetMethod(handler).Invoke(target, null);
-            Assert.True(Logged("OpenURL: " + url));
+            Assert.True(Logged("OpenURL: " + (url == Store ? Store + SuperConfigurator.BUNDLE_IDENTIFIER : url)));
         }
 
         [Fact]
@@ -141,8 +141,8 @@ namespace Game.Tests
         {
             LoadMenu();
             Find<_ManageUI>().OnClickShare();
-            Assert.True(Logged("Share text: Vice Spider Rope Hero: Download the Vice Spider Rope Hero from here "
-                + "https://play.google.com/store/apps/details?id=com.samplestudio.vicespiderropehero"));
+            Assert.True(Logged("Share text: " + SuperConfigurator.PRODUCT_NAME + ": Download the "));
+            Assert.True(Logged(" from here https://play.google.com/store/apps/details?id=" + SuperConfigurator.BUNDLE_IDENTIFIER));
         }
 
         [Theory]
