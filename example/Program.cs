@@ -1,10 +1,11 @@
 // The start: plays the host for the game's scripts. It builds the menu, clicks through it into the
-// game scene, waits for the first mission, accepts it, walks the hero with the joystick and prints
-// what happens (Debug.Log lines and a few state lines marked "host:").
+// game scene, waits for the first mission, accepts it, turns the hero with the look touchpad, walks
+// him with the joystick and prints what happens (Debug.Log lines and a few state lines marked "host:").
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using UnityStandardAssets.CrossPlatformInput;
 using ZENVOVIK;
 
 namespace Example
@@ -53,6 +54,12 @@ namespace Example
                 missions.OnOkButtonClick();
                 EngineHost.RunFrames(2);
                 Say("mission accepted: " + missions.missionTimerText.text + " / " + info.text);
+
+                // A swipe on the look touchpad turns the hero (a quarter turn at the default sensitivity).
+                CrossPlatformInputManager.SetAxis("MoveTouchpad_X", 1f);
+                EngineHost.RunFrames(180);
+                CrossPlatformInputManager.SetAxis("MoveTouchpad_X", 0f);
+                Say("hero turned to heading " + hero.eulerAngles.y.ToString("0"));
 
                 JoystickArea stick = UnityEngine.Object.FindObjectOfType<JoystickArea>();
                 Vector3 start = hero.position;

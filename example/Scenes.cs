@@ -364,7 +364,7 @@ namespace Example
             Node(hero, "Weapons", V(0.3f, 1.3f, 0.4f));
 
             GameObject pedBase = Child(hero, "PedBase");
-            Add<Animator>(pedBase);
+            HeroClips(Add<Animator>(pedBase));
             Add<CharacterSound>(pedBase);
             Child(Child(Child(Child(pedBase, "mixamorig:Hips"), "mixamorig:Spine1"), "mixamorig:Spine2"), "mixamorig:Chest");
             Add<MeshRenderer>(Child(pedBase, "H_DDS_CrowdRes"));
@@ -390,6 +390,49 @@ namespace Example
                 "m_FlyBoostSpeed", 15f, "m_FlyEffect", Off(Child(hero, "FlyEffect")));
             EngineHost.MakePrefab(hero);
             return ped;
+        }
+
+        // The events of the hero's clips, as the project's clips hold them: PedestrianAnimator's
+        // actions (ActionType ids), CharacterSound's footsteps and attack ends.
+        static void HeroClips(Animator animator)
+        {
+            foreach (string state in new[] { "SpiderHandStart", "FlyWebStart" })
+            {
+                Clip(animator, state, false, "PerformAction", 0.2f, ActionType.SpiderHandStart);
+            }
+            foreach (string state in new[] { "SpiderHandEnd", "FlyWebEnd" })
+            {
+                Clip(animator, state, false, "PerformAction", 0.5f, ActionType.SpiderHandEnd);
+            }
+            Clip(animator, "GrenadeThrow", false, "PerformAction", 0.4f, ActionType.ThrowGrenade);
+            foreach (string state in new[] { "PlantBomb", "PlantBombWIthGun" })
+            {
+                Clip(animator, state, false, "EnableObject", 0.2f, ActionType.PlantTimerBomb, "PerformAction", 0.5f, ActionType.PlantTimerBomb);
+            }
+            foreach (string state in new[] { "Vine Top Dismount", "Vine Bottom Dismount" })
+            {
+                Clip(animator, state, false, "PerformAction", 1f, ActionType.Climb);
+            }
+            foreach (string state in new[] { "walking 0", "RunForward", "RunBackward", "strafeLeft", "strafeRight", "Rifle_WalkFwdLoop",
+                "Rifle_WalkBwdLoop 0", "Rifle_RunFwdLoop", "Rifle_StrafeLeftLoop", "Rifle_StrafeRightLoop" })
+            {
+                Clip(animator, state, true, "OnFootSound", 0.25f, 0, "OnFootSound", 0.75f, 0);
+            }
+            foreach (string state in new[] { "vincent@standing left uppercut punch - loop", "vincent@a cross punch - loop", "kick", "Rifle_Grenade_Throw_Far" })
+            {
+                Clip(animator, state, false, "AttackComplete", 0.9f, 0);
+            }
+        }
+
+        // A state's clip with its events, given as (function, time, int parameter) triples.
+        static void Clip(Animator animator, string state, bool loop, params object[] events)
+        {
+            AnimationClip clip = new AnimationClip { name = state, isLooping = loop };
+            for (int i = 0; i < events.Length; i += 3)
+            {
+                clip.AddEvent(new AnimationEvent { functionName = (string)events[i], time = (float)events[i + 1], intParameter = Convert.ToInt32(events[i + 2]) });
+            }
+            animator.SetClip(state, clip);
         }
 
         // What CharacterSetUp instantiates for a hero: its parts under "Group_3", each named after the
@@ -493,22 +536,26 @@ namespace Example
             EngineHost.SetField(grenade, "m_Explosion", boom);
         }
 
+        // A bullet flies straight (no gravity).
         static GameObject BulletPrefab()
         {
             GameObject bullet = Root("Bullet");
             bullet.tag = "Bullet";
-            Add<Rigidbody>(bullet);
+            Add<Rigidbody>(bullet).useGravity = false;
             Add<SphereCollider>(bullet).radius = 0.05f;
             Add<PedestrianKiller>(bullet);
             Add<GenericPhyBullet>(bullet);
             return EngineHost.MakePrefab(bullet);
         }
 
-        // Fists and feet: a small trigger that Pedestrian switches on while attacking.
+        // Fists and feet: a small trigger that Pedestrian switches on while attacking (no gravity, so
+        // a dead pedestrian's freed fists stay at hand).
         static GameObject FistPrefab()
         {
             GameObject fist = Root("ManualWeapon");
-            Add<Rigidbody>(fist).isKinematic = true;
+            Rigidbody body = Add<Rigidbody>(fist);
+            body.isKinematic = true;
+            body.useGravity = false;
             BoxCollider box = Add<BoxCollider>(fist);
             box.size = V(0.3f, 0.3f, 0.3f);
             box.isTrigger = true;

@@ -1,5 +1,6 @@
-// Stand-in for Unity's Animator and legacy Animation (Unity is not on this machine): no clips or
-// poses; they keep parameters and the current state, whose normalizedTime runs 1 per second of play.
+// Stand-in for Unity's Animator and legacy Animation (Unity is not on this machine): no poses; they
+// keep parameters and the current state, whose normalizedTime runs 1 per second of play (a clip
+// lasts 1 s), and the Animator fires the events of the playing state's clip as Unity does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -37,6 +38,28 @@ namespace UnityEngine
         }
     }
 
+    // An event of a clip: when the state's time passes `time`, the Animator calls functionName on
+    // the scripts of its GameObject, with intParameter if the function takes an argument.
+    public class AnimationEvent
+    {
+        public string functionName { get; set; }
+        public float time { get; set; }
+        public int intParameter { get; set; }
+    }
+
+    // A clip as the host declares it for a state: its events, and whether it loops (then they fire
+    // every cycle).
+    public class AnimationClip : Object
+    {
+        public bool isLooping { get; set; }
+        public List<AnimationEvent> events { get; } = new List<AnimationEvent>();
+
+        public void AddEvent(AnimationEvent evt)
+        {
+            events.Add(evt);
+        }
+    }
+
     public class Animator : Behaviour
     {
         private readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
@@ -49,8 +72,15 @@ namespace UnityEngine
         // Bones handed out by GetBoneTransform, with the pose the animation puts back every frame.
         [NonSerialized]
         private readonly Dictionary<Transform, Quaternion> m_Bones = new Dictionary<Transform, Quaternion>();
+        private readonly Dictionary<string, AnimationClip> m_Clips = new Dictionary<string, AnimationClip>();
         private string m_State = "";
         private float m_NormalizedTime;
+
+        // The host's part (a Unity project's controller holds it): the clip a state plays.
+        public void SetClip(string stateName, AnimationClip clip)
+        {
+            m_Clips[stateName] = clip;
+        }
 
         public float speed { get; set; } = 1f;
         public bool applyRootMotion { get; set; }
@@ -135,11 +165,23 @@ namespace UnityEngine
         public void SetIKRotationWeight(AvatarIKGoal goal, float value) { m_IKRotationWeights[goal] = value; }
         public float GetIKRotationWeight(AvatarIKGoal goal) { return m_IKRotationWeights.TryGetValue(goal, out float v) ? v : 0f; }
 
-        // The animation pass: the state's time moves on and the bones get their animated pose back
-        // (so LateUpdate offsets on a bone do not pile up, as in Unity).
+        // The animation pass: the state's time moves on, the events it passes fire, and the bones get
+        // their animated pose back (so LateUpdate offsets on a bone do not pile up, as in Unity).
         private void Update()
         {
+            float before = m_NormalizedTime;
             m_NormalizedTime += Time.deltaTime * speed;
+            if (m_Clips.TryGetValue(m_State, out AnimationClip clip))
+            {
+                foreach (AnimationEvent evt in clip.events.ToArray())
+                {
+                    float cycle = clip.isLooping ? Math.Max(0f, (float)Math.Ceiling(before - evt.time)) : 0f;
+                    if (before <= evt.time + cycle && evt.time + cycle < m_NormalizedTime)
+                    {
+                        EngineHost.Send(gameObject, evt.functionName, evt.intParameter);
+                    }
+                }
+            }
             foreach (KeyValuePair<Transform, Quaternion> bone in m_Bones)
             {
                 if (bone.Key)

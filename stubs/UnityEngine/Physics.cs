@@ -1,5 +1,6 @@
 // Stand-in for Unity's physics (not on this machine): colliders by their world bounds, ray and
-// sphere queries, rigidbodies moved by their velocity, trigger/collision messages. No gravity, no solver.
+// sphere queries, rigidbodies moved by their velocity and pulled by gravity, a falling body stopped
+// on the top of what it comes down onto, trigger/collision messages. No other solver.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -286,20 +287,30 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
+            List<Collider> cols = LiveColliders();
             foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>())
             {
                 if (rb.isKinematic)
                 {
                     continue;
                 }
+                if (rb.useGravity)
+                {
+                    rb.velocity = rb.velocity + gravity * dt;
+                }
+                Bounds from = new Bounds();
+                bool falling = rb.useGravity && rb.velocity.y < 0f && BodyBounds(rb, cols, out from);
                 rb.transform.position = rb.transform.position + rb.velocity * dt;
                 if (rb.angularVelocity.sqrMagnitude > 0f)
                 {
                     rb.transform.rotation = Quaternion.Euler(rb.angularVelocity * (dt * Rad2Deg)) * rb.transform.rotation;
                 }
+                if (falling)
+                {
+                    Land(rb, from, cols);
+                }
             }
 
-            List<Collider> cols = LiveColliders();
             Side[] sides = new Side[cols.Count];
             for (int i = 0; i < cols.Count; i++)
             {
@@ -334,6 +345,55 @@ namespace UnityEngine
             {
                 Notify(p, before.Contains(p) ? "Stay" : "Enter");
             }
+        }
+
+        // A falling body whose centre is over a solid collider, and whose bottom was at (or just
+        // below) its top and has gone below it, stands on that top, its downward velocity gone.
+        const float LandingTolerance = 0.1f;
+
+        static void Land(Rigidbody rb, Bounds before, List<Collider> cols)
+        {
+            Bounds after;
+            BodyBounds(rb, cols, out after);
+            Vector3 centre = after.center;
+            float top = float.NegativeInfinity;
+            foreach (Collider c in cols)
+            {
+                Bounds box = c.bounds;
+                if (!c.isTrigger && !ReferenceEquals(c.attachedRigidbody, rb) && centre.x >= box.min.x && centre.x <= box.max.x
+                    && centre.z >= box.min.z && centre.z <= box.max.z && before.min.y >= box.max.y - LandingTolerance && after.min.y < box.max.y)
+                {
+                    top = Math.Max(top, box.max.y);
+                }
+            }
+            if (!float.IsNegativeInfinity(top))
+            {
+                rb.transform.position = rb.transform.position + new Vector3(0f, top - after.min.y, 0f);
+                rb.velocity = new Vector3(rb.velocity.x, 0f, rb.velocity.z);
+            }
+        }
+
+        // The world bounds of the body's own solid colliders.
+        static bool BodyBounds(Rigidbody rb, List<Collider> cols, out Bounds bounds)
+        {
+            bool found = false;
+            bounds = new Bounds();
+            foreach (Collider c in cols)
+            {
+                if (!c.isTrigger && ReferenceEquals(c.attachedRigidbody, rb))
+                {
+                    Bounds b = c.bounds;
+                    if (found)
+                    {
+                        Vector3 min = bounds.min, max = bounds.max;
+                        b = Collider.FromMinMax(new Vector3(Math.Min(min.x, b.min.x), Math.Min(min.y, b.min.y), Math.Min(min.z, b.min.z)),
+                            new Vector3(Math.Max(max.x, b.max.x), Math.Max(max.y, b.max.y), Math.Max(max.z, b.max.z)));
+                    }
+                    bounds = b;
+                    found = true;
+                }
+            }
+            return found;
         }
 
         static void Notify(Pair p, string phase)

@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using UnityStandardAssets.CrossPlatformInput;
+using Xunit;
 using ZENVOVIK;
 
 namespace Game.Tests
@@ -66,6 +67,13 @@ namespace Game.Tests
         protected static GameObject Ui(string path)
         {
             return GameObject.Find("Canvas").transform.Find(path).gameObject;
+        }
+
+        // Bodies settle on what they were put on: the hero's and a car's colliders start about 5 cm
+        // above their feet, so they stand that much lower.
+        protected static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.06f)
+        {
+            Assert.True(Vector3.Distance(expected, actual) <= tolerance, "expected " + expected + ", was " + actual);
         }
 
         protected static bool Logged(string text)

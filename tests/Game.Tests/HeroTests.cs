@@ -27,11 +27,6 @@ namespace Game.Tests
             return ped.transform.Find("PedBase").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(clip);
         }
 
-        static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.05f)
-        {
-            Assert.True(Vector3.Distance(expected, actual) <= tolerance, "expected " + expected + ", was " + actual);
-        }
-
         // A virtual button held for some frames, then released.
         static void Hold(string button, int frames = 2)
         {
@@ -44,12 +39,6 @@ namespace Game.Tests
         static void Stick(float vertical)
         {
             CrossPlatformInputManager.SetAxis("Joystick_Vertical", vertical);
-        }
-
-        // An animation event of the hero's clips, called as the clip would.
-        static void Event(ActionType action)
-        {
-            Part("PedBase").GetComponent<PedestrianAnimator>().PerformAction((int)action);
         }
 
         static void Place(Vector3 at, float yaw = 0f)
@@ -110,7 +99,9 @@ namespace Game.Tests
         {
             Hold("Attack1Button");
             Assert.True(Plays(Hero, "SpiderHandStart"));
-            Event(ActionType.SpiderHandStart);
+            Assert.False(Part("FireWeb").gameObject.activeSelf);
+            EngineHost.RunSeconds(0.2f);
+            Assert.True(Part("FireWeb").gameObject.activeSelf);
         }
 
         [Theory]
@@ -155,6 +146,7 @@ namespace Game.Tests
             Assert.True(Plays(Hero, clip));
             Assert.False(UIManager.Instance.shootButtonContainer.activeSelf);
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<AudioSource>(), s => s.gameObject == Hero.gameObject && s.clip != null);
+            Assert.False(Logged("Exception"));   // the clips' OnFootSound events play through SoundManager
 
             area.OnPointerUp(new PointerEventData { position = new Vector2(200f + dx, 200f + dy) });
             EngineHost.RunSeconds(0.5f);
@@ -163,21 +155,40 @@ namespace Game.Tests
             Assert.True(UIManager.Instance.shootButtonContainer.activeSelf);
         }
 
+        // The touchpad turns the hero by turnSpeed (the sensitivity's half) degrees a frame.
         [Fact]
-        public void HeroOffTheGroundFallsAndWalksAgainOnceGrounded()
+        public void LookTouchpadTurnsTheHeroAndHisWalk()
         {
             LoadGame();
-            Place(new Vector3(0f, 15f, 0f));
-            Stick(1f);
-            EngineHost.RunSeconds(0.5f);
-            Assert.Equal(Pedestrian.cPedState.falling, Hero.pedState);
-            Assert.True(Plays(Hero, "Falling"));
-            Near(new Vector3(0f, 15f, 0f), Hero.transform.position);
+            CrossPlatformInputManager.SetAxis("MoveTouchpad_X", 1f);
+            EngineHost.RunFrames(180);
+            CrossPlatformInputManager.SetAxis("MoveTouchpad_X", 0f);
+            Assert.Equal(90f, Hero.transform.eulerAngles.y, 1);
 
-            Hero.transform.position = Vector3.zero;
-            EngineHost.RunSeconds(0.5f);
+            Stick(0.6f);
+            EngineHost.RunSeconds(1f);
+            Near(new Vector3(2f, 0f, 0f), Hero.transform.position);
+        }
+
+        // Off the roof's edge he falls (no control) and lands on the ground, then runs on.
+        [Fact]
+        public void HeroRunningOffTheRoofFallsLandsAndRunsOn()
+        {
+            LoadGame();
+            Place(new Vector3(3f, 20f, 33f));
+            Near(new Vector3(3f, 20f, 33f), Hero.transform.position);
+            Stick(1f);
+            Assert.True(RunUntil(() => Plays(Hero, "Falling"), 1f));
+            Assert.Equal(Pedestrian.cPedState.falling, Hero.pedState);
+            float edge = Hero.transform.position.z;
+            EngineHost.RunSeconds(1f);
+            Assert.Equal(edge, Hero.transform.position.z, 3);
+            Assert.True(Hero.transform.position.y < 17f);
+
+            EngineHost.RunSeconds(1.5f);
             Assert.Equal(Pedestrian.cPedState.running, Hero.pedState);
-            Assert.True(Hero.transform.position.z > 2f);
+            Assert.True(Hero.transform.position.z > edge + 2f);
+            Near(new Vector3(3f, 0f, Hero.transform.position.z), Hero.transform.position);
         }
 
         [Fact]
@@ -205,7 +216,7 @@ namespace Game.Tests
             Hold("Fly");
             Assert.Equal("FlyBoostButton,LandButton", FlyButtons());
             EngineHost.RunSeconds(7f);
-            Assert.Equal(30f, Hero.transform.position.y, 2);
+            Assert.InRange(Hero.transform.position.y, 30f, 30.1f);
             Assert.Equal(Pedestrian.cPedState.fly, Hero.pedState);
             Assert.True(Plays(Hero, "FlyBlend"));
 
@@ -225,7 +236,9 @@ namespace Game.Tests
             Hold("Land");
             Assert.Equal("FlyButton", FlyButtons());
             Assert.Equal(Pedestrian.cPedState.falling, Hero.pedState);
-            Assert.True(Hero.GetComponent<Rigidbody>().useGravity);
+            EngineHost.RunSeconds(3f);
+            Assert.Equal(Pedestrian.cPedState.idle, Hero.pedState);
+            Near(new Vector3(0f, 0f, z + 30f), Hero.transform.position, 0.1f);
         }
 
         // Facing the "Building" tower 25 m ahead, or open ground.
@@ -241,9 +254,10 @@ namespace Game.Tests
 
             Assert.False(Part("FireWeb").gameObject.activeSelf);
             Assert.False(Hero.throwWeb);
+            Assert.False(Hero.attacking);
             Assert.Equal(hit, Hero.isClimbing);
-            Assert.Equal(hit ? 25f : 0f, Hero.transform.position.z, 1);
-            Assert.True(Plays(Hero, hit ? "Climb" : "SpiderHandEnd"));
+            Assert.Equal(hit ? 25f : 0f, Hero.transform.position.z, 0);
+            Assert.True(Plays(Hero, hit ? "Climb" : "vincent@idlenormal"));
         }
 
         // Climbs at x = 3: above x = 0 the rooftop's ExitBuilding trigger stops the dismount ray.
@@ -256,22 +270,42 @@ namespace Game.Tests
             EngineHost.RunSeconds(3f);
             Assert.False(UIManager.Instance.powerButton.activeSelf);
 
+            float y = Hero.transform.position.y;
             Stick(1f);
             EngineHost.RunSeconds(4f);
             Assert.True(Plays(Hero, "Climb"));
-            Assert.Equal(10.2f, Hero.transform.position.y, 1);
-            EngineHost.RunSeconds(5f);
+            Assert.Equal(y + 8f, Hero.transform.position.y, 1);
+            Assert.True(RunUntil(() => Plays(Hero, "Vine Top Dismount"), 7f));
             Assert.False(Hero.canClimb);
-            Assert.True(Plays(Hero, "Vine Top Dismount"));
             Assert.True(UIManager.Instance.powerButton.activeSelf);
 
             Stick(0f);
-            EngineHost.RunSeconds(1f);
-            Event(ActionType.Climb);
-            EngineHost.RunFrames(2);
+            EngineHost.RunSeconds(1.5f);
             Assert.False(Hero.isClimbing);
             Assert.NotEqual(Pedestrian.cPedState.falling, Hero.pedState);
-            Assert.True(Hero.transform.position.z > 25f && Hero.transform.position.y > 19f);
+            Assert.InRange(Hero.transform.position.z, 25f, 26f);
+            Assert.Equal(20f, Hero.transform.position.y, 0);
+            EngineHost.RunSeconds(1f);
+            Assert.Equal(20f, Hero.transform.position.y, 0);
+        }
+
+        [Fact]
+        public void ClimbingDownTheHeroDismountsOntoTheGround()
+        {
+            LoadGame();
+            Place(new Vector3(3f, 0f, 0f));
+            FireWeb();
+            EngineHost.RunSeconds(3f);
+            Stick(1f);
+            EngineHost.RunSeconds(1f);
+
+            Stick(-1f);
+            Assert.True(RunUntil(() => Plays(Hero, "Vine Bottom Dismount"), 2f));
+            Assert.True(Hero.isClimbing);
+            EngineHost.RunSeconds(1.5f);
+            Assert.False(Hero.isClimbing);
+            Assert.Equal(Pedestrian.cPedState.walkingBackward, Hero.pedState);
+            Assert.InRange(Hero.transform.position.y, -0.06f, 0f);
         }
 
         [Theory]
@@ -333,20 +367,21 @@ namespace Game.Tests
             Assert.Equal(reward, SavedCash());
         }
 
-        // No gravity in the stand-in: the grenade flies its launch line, so it is thrown at a wall 3 m off.
+        // The throw clip's event lets the grenade go; it arcs down towards the tower face 10 m ahead
+        // and bursts by the pedestrian in front of it (flying straight, it would pass 5 m above him).
         [Fact]
-        public void GrenadeBlastKillsPedestriansInItsRadiusOnly()
+        public void GrenadeArcsOntoItsTargetAndKillsPedestriansInItsRadiusOnly()
         {
             Arm("010");
             Pedestrian near = StreetPeds()[0], far = StreetPeds()[1];
-            Place(new Vector3(0f, 0f, 22f));
+            Place(new Vector3(0f, 0f, 15f));
             near.transform.position = new Vector3(2f, 0f, 23f);
             Hold("Attack1Button");
             Assert.True(Plays(Hero, "GrenadeThrow"));
-            Event(ActionType.ThrowGrenade);
-            EngineHost.RunSeconds(1f);
+            Assert.Equal("WeaponsContainer", Part("Weapons/WeaponsContainer/Grenade").parent.name);
+            EngineHost.RunSeconds(2f);
 
-            Assert.True(Logged("hit : Grenade  Tower"));
+            Assert.True(Logged("hit : Grenade"));
             Assert.False(near.GetAlive());
             Assert.True(far.GetAlive());
             Assert.Equal(200, SavedCash());
@@ -408,8 +443,7 @@ namespace Game.Tests
             Place(new Vector3(x, 0f, z));
             Hold("TimerBomb");
             Assert.True(Plays(Hero, "PlantBomb"));
-            Part("PedBase").GetComponent<PedestrianAnimator>().EnableObject((int)ActionType.PlantTimerBomb);
-            Event(ActionType.PlantTimerBomb);
+            Assert.False(Part("TimerBomb").gameObject.activeSelf);
             EngineHost.RunSeconds(1f);
 
             Transform bomb = Part("TimerBomb") ?? goal.transform.Find("TimerBomb");

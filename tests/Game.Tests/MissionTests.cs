@@ -280,12 +280,14 @@ namespace Game.Tests
             Accept(mission);
             Shoot(Find<Pedestrian>("Gangster"));
             GameObject target = GameObject.Find("BlastTarget");
-            Hero.position = target.transform.position + new Vector3(0f, -1.05f, -1.6f);
+            // Walked up to it (the plant starts from a fresh idle, as after a walk).
+            Hero.position = target.transform.position + new Vector3(0f, -1.05f, -2.6f);
+            CrossPlatformInputManager.SetAxis("Joystick_Vertical", 0.6f);
+            EngineHost.RunSeconds(0.5f);
+            CrossPlatformInputManager.SetAxis("Joystick_Vertical", 0f);
+            EngineHost.RunFrames(2);
             Press("TimerBomb");
-            PedestrianAnimator hands = Hero.Find("PedBase").GetComponent<PedestrianAnimator>();
-            hands.EnableObject((int)ActionType.PlantTimerBomb);
-            hands.PerformAction((int)ActionType.PlantTimerBomb);
-            Assert.True(RunUntil(() => !target.activeSelf, 5.1f));
+            Assert.True(RunUntil(() => !target.activeSelf, 5.6f));
             Assert.False(Completed(2.9f));
             Assert.True(Completed(0.2f));
         }

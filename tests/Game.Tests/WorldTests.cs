@@ -29,11 +29,6 @@ namespace Game.Tests
             Press("EnterOrExitVehicle");
         }
 
-        static void Near(Vector3 expected, Vector3 actual, float within)
-        {
-            Assert.True(Vector3.Distance(expected, actual) < within, expected + " != " + actual);
-        }
-
         static void StartWithCash(int cash)
         {
             ConfigSaver.LoadIfNotExists();
@@ -77,7 +72,7 @@ namespace Game.Tests
             Assert.False(traffic.gameObject.activeSelf);
             Assert.True(RunUntil(() => Driven.name == "Car(Clone)", 4f));
             Transform car = Driven.transform;
-            Assert.Equal(spot, car.position);
+            Near(spot, car.position);
             Assert.Equal("SitPos", Hero.transform.parent.name);
             Assert.True(Hero.IdleInCar);
             Assert.True(Ui("GameUI/InteractiveButton/VehicleButton").activeSelf);
@@ -106,7 +101,7 @@ namespace Game.Tests
             Press("EnterOrExitVehicle");
             Assert.Same(Hero, Driven);
             Assert.True(Hero.gameObject.activeSelf);
-            Assert.Equal(bike.Find("PedExit").position, Hero.transform.position);
+            Near(bike.Find("PedExit").position, Hero.transform.position);
             Assert.False(bike.Find("Rider").gameObject.activeSelf);
         }
 
@@ -164,7 +159,7 @@ namespace Game.Tests
         {
             LoadGame();
             UseDoor(building, "EnterBuilding");
-            Assert.Equal(W(building + "/EnterPoint").transform.position, Hero.transform.position);
+            Near(W(building + "/EnterPoint").transform.position, Hero.transform.position);
             Assert.True(Ui("FadeBG").activeSelf);
             Assert.Equal(interior == null, Ui("MiniMap").activeSelf);
             Assert.Equal(interior != null, W(building).transform.Find("Purchase") != null && W(building + "/Purchase").activeSelf);
@@ -174,7 +169,7 @@ namespace Game.Tests
             }
 
             UseDoor(building, "ExitBuilding");
-            Assert.Equal(W(building + "/ExitPoint").transform.position, Hero.transform.position);
+            Near(W(building + "/ExitPoint").transform.position, Hero.transform.position);
             Assert.True(Ui("MiniMap").activeSelf);
             if (interior != null)
             {
@@ -196,7 +191,7 @@ namespace Game.Tests
             Assert.Equal(enters, !Ui("DanceBarEntry").activeSelf);
             Assert.Equal(enters, W("DanceBarInterior").activeSelf);
             Assert.Equal(!enters, Ui("InApp").activeSelf);
-            Assert.Equal(enters ? W("DanceBar/EnterPoint").transform.position : door, Hero.transform.position);
+            Near(enters ? W("DanceBar/EnterPoint").transform.position : door, Hero.transform.position);
         }
 
         [Theory]
@@ -247,7 +242,7 @@ namespace Game.Tests
             Assert.True(dancer.attacking);
 
             UseDoor("DanceBar", "ExitBuilding");
-            Assert.Equal(W("DanceBar/ExitPoint").transform.position, Hero.transform.position);
+            Near(W("DanceBar/ExitPoint").transform.position, Hero.transform.position);
             Assert.False(W("DanceBarInterior").activeSelf);
             Assert.Equal(Pedestrian.cAIState.peace, dancer.AIState);
             EngineHost.RunSeconds(6f);
@@ -302,7 +297,7 @@ namespace Game.Tests
             Ui("MedPack").GetComponent<MedPack>().OnMedPackClick();
             Assert.Equal(0, Cash);
             Assert.True(Hero.GetAlive() && Hero.life == 100f);
-            Assert.Equal(W("HospitalSpawnPoint").transform.position, Hero.transform.position);
+            Near(W("HospitalSpawnPoint").transform.position, Hero.transform.position);
             Assert.True(Ui("GameUI").activeSelf && Ui("MiniMap").activeSelf);
             Assert.False(UIManager.Instance.dropPedButton.activeSelf);
         }
@@ -320,7 +315,7 @@ namespace Game.Tests
             Assert.False(Ui("MedPack").activeSelf);
             Assert.Equal((cash, 1), (Cash, PlayerPrefs.GetInt("ads")));
             Assert.True(Hero.GetAlive());
-            Assert.Equal(W("HospitalSpawnPoint").transform.position, Hero.transform.position);
+            Near(W("HospitalSpawnPoint").transform.position, Hero.transform.position);
         }
 
         [Fact]
@@ -468,7 +463,7 @@ namespace Game.Tests
             Vector3 start = Hero.transform.position;
             CrossPlatformInputManager.SetAxis("Joystick_Vertical", 1f);
             EngineHost.RunSeconds(1f);
-            Assert.Equal(start, Hero.transform.position);
+            Near(start, Hero.transform.position);
             pause.GetComponent<PauseScreen>().OnResumeClick();
             pause.SetActive(false);
             EngineHost.RunSeconds(1f);
