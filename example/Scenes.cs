@@ -277,7 +277,7 @@ namespace Example
         static GameObject World(Transform bleed, Transform boom)
         {
             GameObject world = Root("World");
-            Box(world, "Ground", V(0, -0.5f, 0), V(400, 1, 400), "Ground");
+            Box(world, "Ground", V(0, -0.5f, 0), V(2000, 1, 2000), "Ground");
             Box(world, "Tower", V(0, 10, 30), V(10, 20, 10), "Building");
             House(world, "RoofTop", InteractionButtonType.Building, V(7, 0, 24), V(0, 20, 30), null);
 

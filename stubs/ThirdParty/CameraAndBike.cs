@@ -1,5 +1,6 @@
 // Stand-ins for the camera-follow, mouse-look and bicycle scripts (not on this machine): SmoothFollow
-// keeps its camera behind and above its target; SmoothMouseLook and BicycleCode only hold state.
+// keeps its camera behind and above its target; SmoothMouseLook only holds state; BicycleCode rides
+// the bicycle from the joystick axes while the player rides it.
 using UnityEngine;
 
 public class SmoothFollow : MonoBehaviour
@@ -23,10 +24,25 @@ public class SmoothMouseLook : MonoBehaviour
 {
 }
 
+// "Joystick_Vertical" pedals forward (or back) towards a top speed, kept in bikeSpeed;
+// "Joystick_Horizontal" steers while it moves. The bicycle's body is kinematic: it moves itself.
 public class BicycleCode : MonoBehaviour
 {
     public GameObject currentCycleRider;
     public Transform pedExit;
     public bool isPlayerRiding;
     public float bikeSpeed;
+
+    const float TopSpeed = 8f, Acceleration = 4f, TurnRadius = 4f;
+
+    void FixedUpdate()
+    {
+        if (!isPlayerRiding)
+        {
+            return;
+        }
+        bikeSpeed = StickDriving.Speed(bikeSpeed, TopSpeed, Acceleration);
+        StickDriving.Steer(transform, bikeSpeed, TurnRadius);
+        transform.position = transform.position + transform.forward * (bikeSpeed * Time.deltaTime);
+    }
 }

@@ -57,6 +57,34 @@ namespace Game.Tests
             EngineHost.RunFrames(1);
         }
 
+        // The stick held at (horizontal, vertical) for some seconds, then let go.
+        protected static void Drive(float horizontal, float vertical, float seconds)
+        {
+            CrossPlatformInputManager.SetAxis("Joystick_Horizontal", horizontal);
+            CrossPlatformInputManager.SetAxis("Joystick_Vertical", vertical);
+            EngineHost.RunSeconds(seconds);
+            CrossPlatformInputManager.SetAxis("Joystick_Horizontal", 0f);
+            CrossPlatformInputManager.SetAxis("Joystick_Vertical", 0f);
+        }
+
+        // Drives the player's vehicle to a point as a player does: full ahead, steering towards it,
+        // until it is within reach (then the stick is let go).
+        protected static bool DriveTo(Vector3 target, float reach, float seconds)
+        {
+            Transform vehicle = MainManager.MAIN_MANAGER.mainCharacter.transform;
+            bool reached = RunUntil(() =>
+            {
+                Vector3 to = target - vehicle.position;
+                to.y = 0f;
+                float angle = (float)Math.Atan2(Vector3.Dot(Vector3.Cross(vehicle.forward, to), Vector3.up), Vector3.Dot(vehicle.forward, to));
+                CrossPlatformInputManager.SetAxis("Joystick_Horizontal", Mathf.Clamp(angle * 3f, -1f, 1f));
+                CrossPlatformInputManager.SetAxis("Joystick_Vertical", 1f);
+                return to.magnitude <= reach;
+            }, seconds);
+            Drive(0f, 0f, 0f);
+            return reached;
+        }
+
         protected static int SavedCash()
         {
             ConfigSaver.CONFIG_SAVER = null;

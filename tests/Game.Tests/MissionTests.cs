@@ -184,11 +184,13 @@ namespace Game.Tests
         {
             GenericMission mission = Accept(Contract(3));
             EnterCar("FoodTruck");
-            EngineHost.RunSeconds(2f);
+            Drive(0f, 0.5f, 2f);
             ExitCar();
             AssertFailedAndOfferedAgain(mission);
             Accept(mission);
             EnterCar("FoodTruck");
+            CrossPlatformInputManager.SetAxis("Joystick_Horizontal", 1f);   // rounds on full lock
+            CrossPlatformInputManager.SetAxis("Joystick_Vertical", 1f);
             Assert.False(Completed(29f));
             Assert.True(Completed(2f));
         }
@@ -199,14 +201,17 @@ namespace Game.Tests
             Accept(Contract(4));
             Assert.Equal("Find the vehicle!", Info);
             GenericControllable car = EnterCar("MissionCar");
-            car.transform.position += new Vector3(0f, 0f, 601f);
-            EngineHost.RunFrames(2);
-            Assert.Equal("Leave the vehicle!", Info);
+            Vector3 parked = car.transform.position;
+            CrossPlatformInputManager.SetAxis("Joystick_Vertical", 1f);
+            Assert.True(RunUntil(() => Info == "Leave the vehicle!", 40f));
+            Assert.True(Vector3.Distance(parked, car.transform.position) > 600f);
+            Drive(0f, 0f, 4f);
             ExitCar();
-            Hero.position += new Vector3(99f, 0f, 0f);
-            Assert.False(Completed());
-            Hero.position += new Vector3(2f, 0f, 0f);
-            Assert.True(Completed());
+            Vector3 left = Hero.position;
+            CrossPlatformInputManager.SetAxis("Joystick_Vertical", 1f);
+            Assert.True(RunUntil(() => Vector3.Distance(left, Hero.position) > 99f, 20f));
+            Assert.False(Completed(0f));
+            Assert.True(Completed(0.5f));
             Assert.False(car.gameObject.activeSelf);
         }
 
@@ -214,11 +219,11 @@ namespace Game.Tests
         public void ProvideFoodFinishesWhenTheTruckIsLeftAtThePlace()
         {
             Accept(Contract(5));
-            GenericControllable truck = EnterCar("FoodTruck");
+            EnterCar("FoodTruck");
             Assert.Equal("40 m", Info);
-            truck.transform.position = new Vector3(0f, 0f, -52f);
-            EngineHost.RunFrames(2);
+            Assert.True(DriveTo(GameObject.Find("FoodPlace").transform.position, 9f, 20f));
             Assert.Equal("Leave the vehicle!", Info);
+            EngineHost.RunSeconds(3f);
             ExitCar();
             Assert.True(Completed());
         }
@@ -319,11 +324,10 @@ namespace Game.Tests
             Transform spot = GameObject.Find("ParkingSpot1") ? GameObject.Find("ParkingSpot1").transform : GameObject.Find("ParkingSpot2").transform;
             Hero.position = spot.position;
             Assert.False(Completed());
-            GenericControllable truck = EnterCar("FoodTruck");
-            truck.transform.position = spot.position + new Vector3(10.5f, 0f, 0f);
+            EnterCar("FoodTruck");
             Assert.False(Completed());
-            truck.transform.position = spot.position + new Vector3(9.5f, 0f, 0f);
-            Assert.True(Completed());
+            Assert.True(DriveTo(spot.position, 10f, 20f));
+            Assert.True(Completed(0.1f));
         }
 
         [Fact]

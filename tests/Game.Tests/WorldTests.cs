@@ -29,6 +29,22 @@ namespace Game.Tests
             Press("EnterOrExitVehicle");
         }
 
+        // Ahead, back, then round a right turn, coming to a stop after each.
+        static void AssertDrivesUnderTheStick(Transform vehicle, float distance)
+        {
+            Vector3 start = vehicle.position, forward = vehicle.forward;
+            Drive(0f, 1f, 2f);
+            EngineHost.RunSeconds(3f);
+            Assert.True(Vector3.Dot(vehicle.position - start, forward) > distance);
+            start = vehicle.position;
+            Drive(0f, -1f, 2f);
+            EngineHost.RunSeconds(3f);
+            Assert.True(Vector3.Dot(vehicle.position - start, forward) < -distance);
+            Drive(1f, 1f, 1.5f);
+            EngineHost.RunSeconds(3f);
+            Assert.True(Vector3.Dot(vehicle.forward, Vector3.Cross(Vector3.up, forward)) > 0.5f);
+        }
+
         static void StartWithCash(int cash)
         {
             ConfigSaver.LoadIfNotExists();
@@ -76,6 +92,7 @@ namespace Game.Tests
             Assert.Equal("SitPos", Hero.transform.parent.name);
             Assert.True(Hero.IdleInCar);
             Assert.True(Ui("GameUI/InteractiveButton/VehicleButton").activeSelf);
+            AssertDrivesUnderTheStick(car, 10f);
 
             Press("EnterOrExitVehicle");
             Assert.True(RunUntil(() => Driven == Hero, 4f));
@@ -97,6 +114,7 @@ namespace Game.Tests
             Assert.False(Hero.gameObject.activeSelf);
             Assert.True(bike.Find("Rider").gameObject.activeSelf);
             Assert.True(bike.GetComponent<BicycleCode>().isPlayerRiding);
+            AssertDrivesUnderTheStick(bike, 4f);
 
             Press("EnterOrExitVehicle");
             Assert.Same(Hero, Driven);
