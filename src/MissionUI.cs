@@ -157,11 +157,12 @@ public class MissionUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Cancel clears the active flag and moves to the next mission without calling
-    /// ChangeMissionState.
+    /// Cancel hides the contract, clears the active flag and moves to the next mission without
+    /// calling ChangeMissionState.
     /// </summary>
     public void OnCancelMissionClick()
     {
+        m_Mission.SetActive (false);
         MISSION_MANAGER.isMissionActive = false;
         MISSION_MANAGER.EnableNextMission();
     }

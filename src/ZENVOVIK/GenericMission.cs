@@ -221,7 +221,8 @@ namespace ZENVOVIK {
             UIManager.Instance.Mission.PlayMissionInfoAnimation(true);
             Reset();
             missionState = MissionState.inactive;
-            MissionManager.MISSION_MANAGER.currentMission--;
+            if (!PlayerManager.Instance.playerData.allMissionsCompleted)
+                MissionManager.MISSION_MANAGER.currentMission--;
         }
 
         void Update()

@@ -142,6 +142,7 @@ namespace Game.Tests
         {
             Contract(1);
             UI.OnCancelMissionClick();
+            Assert.False(Shown("MissionPopUp"));
             Assert.IsType<GenericGetCashMission>(NextContract());
         }
 
@@ -333,11 +334,20 @@ namespace Game.Tests
         [Fact]
         public void AfterTheLastMissionRandomMissionsRunUnderTheirOwnNumber()
         {
+            UnityEngine.Random.InitState(8);   // the first random pick is then the assassin mission
             GenericMission mission = Contract(12);
+            Assert.Equal(8, mission.index);
             Assert.True(DataSerialization.Load<PlayerData>(new PlayerData().FileName).allMissionsCompleted);
             Assert.True(Logged("Mission Started device ID=" + SystemInfo.deviceUniqueIdentifier + ", Mission No.=" + mission.index));
             UI.OnShareButtonClick();
             Assert.True(Logged("Share file: " + Path.Combine(DataPath, mission.index + ".png") + " (image/*, exists=true)"));
+
+            // A random mission that fails is followed by another random one, under its own number.
+            Accept(mission);
+            ShootBystanders();
+            Assert.True(Shown("MissionFailed"));
+            UI.OnOkButtonClick();
+            Assert.Equal(NextContract().index, PlayerManager.Instance.playerData.currentMission);
         }
     }
 }
