@@ -694,13 +694,15 @@ namespace Example
             Add<PauseScreen>(pause, "m_SensitivitySlider", sensitivity);
             GameObject cash = Off(Child(canvas, "CashRecieved"));
             RectTransform cashRect = Add<RectTransform>(cash);
+            EasyTween cashTween = Add<EasyTween>(cash);
 
-            Add<UIManager>(canvas, "m_GameUI", hud, "m_GunStore", gunStore, "m_FadeBG", fade, "m_WastedBG", Off(Child(canvas, "Wasted")),
+            UIManager ui = Add<UIManager>(canvas, "m_GameUI", hud, "m_GunStore", gunStore, "m_FadeBG", fade, "m_WastedBG", Off(Child(canvas, "Wasted")),
                 "m_MedPack", medPack, "m_MiniMap", map, "m_InApp", inApp, "m_PurchaseSuccess", success, "m_DanceBarEntry", danceEntry,
                 "shootButtonContainer", Child(hud, "ShootButtons"), "powerButton", Child(hud, "PowerButton"), "flyButton", Child(hud, "FlyButton"),
                 "flyBoostButton", Off(Child(hud, "FlyBoostButton")), "landButton", Off(Child(hud, "LandButton")), "pickPedButton", pick, "dropPedButton", drop,
                 "m_BloodController", Add<BloodController>(bloodScreen, "m_AlphaSpeed", 2f), "m_MissionUI", missionUI.GetComponent<MissionUI>(),
-                "m_CashRecieved", cashRect, "m_CashRecievedAmount", Txt(cash, "Amount"), "m_CashRecievedTween", Add<EasyTween>(cash));
+                "m_CashRecieved", cashRect, "m_CashRecievedAmount", Txt(cash, "Amount"), "m_CashRecievedTween", cashTween);
+            cashTween.onOpenEnd.AddListener(ui.CashSuccesfullyRecieved);
             return canvas;
         }
 

@@ -1,8 +1,8 @@
 /*
  * Revive screen. On enable it shows the cash and raises the not-enough-money panel when the
  * balance is under 1000. Paying deducts 1000, turns on the fade background, respawns the
- * pedestrian and reopens the game UI and minimap. An available rewarded video does the same at no
- * cost, also closes this screen and sets PlayerPrefs "ads".
+ * pedestrian, closes this screen and reopens the game UI and minimap. An available rewarded video
+ * does the same at no cost and sets PlayerPrefs "ads".
  */
 using UnityEngine;
 using static ZENVOVIK.ConfigSaver;
@@ -30,9 +30,9 @@ public class MedPack : MonoBehaviour
 	{
 		CONFIG_SAVER.parameters.actualTotalCash -= 1000;
 		m_Cash.text = "$\t" + CONFIG_SAVER.parameters.actualTotalCash;
-		// This path turns on FadeBG and does not disable this object itself, unlike the video
-		// path.
+		// This path also turns on FadeBG.
 		UIManager.Instance.ToggleScreen (ScreenType.FadeBG,true);
+		gameObject.SetActive (false);
 		MAIN_PEDESTRIAN.Respawn ();
 		UIManager.Instance.ToggleScreen (ScreenType.GameUI, true);
 		UIManager.Instance.ToggleScreen (ScreenType.MiniMap, true);

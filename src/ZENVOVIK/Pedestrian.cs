@@ -2878,7 +2878,7 @@ namespace ZENVOVIK
 
 					case "EnterBuilding":
 					case "ExitBuilding":
-						InputManager.INPUT_MANAGER.ToggleInteractionButton(InteractionButtonType.Building, false);
+						InputManager.INPUT_MANAGER.ToggleInteractionButton(collider.transform.parent.GetComponent<Building> ().Type, false);
 						PlayAudio (AudioType.TriggerExit);
 					break;
 		

@@ -1,22 +1,44 @@
-// Stand-in for the EasyTween UI animation asset (not on this machine): no animation, the open/close
-// toggle keeps its state and shows the object when opening.
+// Stand-in for the EasyTween UI animation asset (not on this machine): no animation; the open/close
+// toggle keeps its state and shows the object when opening, and an opening ends after a short
+// duration, when the end callback the scene set (onOpenEnd) is raised.
 using UnityEngine;
+using UnityEngine.Events;
 using UITween;
 
 public class EasyTween : MonoBehaviour
 {
     public AnimationParts animationParts = new AnimationParts();
+    public float duration = 1f;
+    public UnityEvent onOpenEnd = new UnityEvent();
+
+    private float m_OpenTime = -1f;
 
     public void OpenCloseObjectAnimation()
     {
         if (animationParts.ObjectState == AnimationParts.State.OPEN)
         {
             animationParts.ObjectState = AnimationParts.State.CLOSE;
+            m_OpenTime = -1f;
         }
         else
         {
             animationParts.ObjectState = AnimationParts.State.OPEN;
+            m_OpenTime = 0f;
             gameObject.SetActive(true);
+        }
+    }
+
+    void Update()
+    {
+        if (m_OpenTime < 0f)
+        {
+            return;
+        }
+        m_OpenTime += Time.deltaTime;
+        if (m_OpenTime >= duration)
+        {
+            m_OpenTime = -1f;
+            onOpenEnd.Invoke();
         }
     }
 }

@@ -189,6 +189,8 @@ namespace Game.Tests
             UseDoor(building, "ExitBuilding");
             Near(W(building + "/ExitPoint").transform.position, Hero.transform.position);
             Assert.True(Ui("MiniMap").activeSelf);
+            EngineHost.RunFrames(2);
+            Assert.False(Ui("GameUI/InteractiveButton/" + W(building).GetComponent<Building>().Type + "Button").activeSelf);
             if (interior != null)
             {
                 Assert.False(W(interior).activeSelf);
@@ -313,6 +315,7 @@ namespace Game.Tests
             Assert.True(Ui("MedPack").activeSelf);
 
             Ui("MedPack").GetComponent<MedPack>().OnMedPackClick();
+            Assert.False(Ui("MedPack").activeSelf);
             Assert.Equal(0, Cash);
             Assert.True(Hero.GetAlive() && Hero.life == 100f);
             Near(W("HospitalSpawnPoint").transform.position, Hero.transform.position);
@@ -407,8 +410,7 @@ namespace Game.Tests
                 ped.Hit(ped.transform.position, 45f, 1000f, true, false, false, "Spine1");
                 Assert.True(popUp.activeSelf);
                 Assert.Equal("$\t200", popUp.transform.Find("Amount").GetComponent<Text>().text);
-                UIManager.Instance.CashSuccesfullyRecieved();
-                Assert.False(popUp.activeSelf);
+                Assert.True(RunUntil(() => !popUp.activeSelf, 1.1f));   // the tween's end closes it
             }
             Assert.Equal(400, Saved().actualTotalCash);
             Assert.True(GameObject.Find("MissionManager/GetMoneySound").GetComponent<AudioSource>().isPlaying);
