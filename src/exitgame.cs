@@ -1,6 +1,6 @@
 /*
- * Hides the exit canvas at start; OnExitPressed shows it and YesPressed hides it again. NoPressed closes the application, and LikePressed opens a social
- * page in the browser.
+ * Hides the exit canvas at start; OnExitPressed shows it and YesPressed hides it again. NoPressed
+ * closes the application, and LikePressed opens a social page in the browser.
  */
 using UnityEngine;
 using UnityEngine.UI;

@@ -85,10 +85,10 @@ namespace UnityStandardAssets.CrossPlatformInput
     // Touch stick: the drag from the press point, over MovementRange, gives both axes in -1..1.
     public class Joystick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDragHandler
     {
-        public const string HorizontalAxis = "Joystick_Horizontal";
-        public const string VerticalAxis = "Joystick_Vertical";
+        internal const string HorizontalAxis = "Joystick_Horizontal";
+        internal const string VerticalAxis = "Joystick_Vertical";
 
-        public int MovementRange = 100;
+        private const int MovementRange = 100;
         private Vector2 m_StartPos;
 
         public void OnPointerDown(PointerEventData data)

@@ -25,7 +25,7 @@ public class IronSource
     public void showRewardedVideo()
     {
         Debug.Log("ironSource: rewarded video shown");
-        IronSourceEvents.RaiseRewardedVideo(new IronSourcePlacement("DefaultRewardedVideo"));
+        IronSourceEvents.RaiseRewardedVideo(new IronSourcePlacement());
     }
 }
 
@@ -51,20 +51,8 @@ public static class IronSourceEvents
 
 public class IronSourcePlacement
 {
-    public readonly string placementName;
-
-    public IronSourcePlacement(string placementName)
-    {
-        this.placementName = placementName;
-    }
 }
 
 public class IronSourceError
 {
-    public readonly string description;
-
-    public IronSourceError(string description)
-    {
-        this.description = description;
-    }
 }

@@ -1,6 +1,6 @@
 // Stand-in for Unity's Animator and legacy Animation (Unity is not on this machine): no poses; they
-// keep parameters and the current state, whose normalizedTime runs 1 per second of play (a clip
-// lasts 1 s), and the Animator fires the events of the playing state's clip as Unity does.
+// keep integer parameters and the current state, whose normalizedTime runs 1 per second of play
+// (a clip lasts 1 s), and the Animator fires the events of the playing state's clip as Unity does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -62,13 +62,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
-        private readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
         private readonly Dictionary<string, int> m_Ints = new Dictionary<string, int>();
-        private readonly Dictionary<AvatarIKGoal, Vector3> m_IKPositions = new Dictionary<AvatarIKGoal, Vector3>();
-        private readonly Dictionary<AvatarIKGoal, Quaternion> m_IKRotations = new Dictionary<AvatarIKGoal, Quaternion>();
-        private readonly Dictionary<AvatarIKGoal, float> m_IKPositionWeights = new Dictionary<AvatarIKGoal, float>();
-        private readonly Dictionary<AvatarIKGoal, float> m_IKRotationWeights = new Dictionary<AvatarIKGoal, float>();
         // Bones handed out by GetBoneTransform, with the pose the animation puts back every frame.
         [NonSerialized]
         private readonly Dictionary<Transform, Quaternion> m_Bones = new Dictionary<Transform, Quaternion>();
@@ -85,10 +79,9 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
         public bool applyRootMotion { get; set; }
 
-        public void SetFloat(string name, float value) { m_Floats[name] = value; }
-        public float GetFloat(string name) { return m_Floats.TryGetValue(name, out float v) ? v : 0f; }
-        public void SetBool(string name, bool value) { m_Bools[name] = value; }
-        public bool GetBool(string name) { return m_Bools.TryGetValue(name, out bool v) && v; }
+        // Float and bool parameters drive no state here and nothing reads them back.
+        public void SetFloat(string name, float value) { }
+        public void SetBool(string name, bool value) { }
         public void SetInteger(string name, int value) { m_Ints[name] = value; }
         public int GetInteger(string name) { return m_Ints.TryGetValue(name, out int v) ? v : 0; }
 
@@ -156,14 +149,11 @@ namespace UnityEngine
             return null;
         }
 
-        public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { m_IKPositions[goal] = goalPosition; }
-        public Vector3 GetIKPosition(AvatarIKGoal goal) { return m_IKPositions.TryGetValue(goal, out Vector3 v) ? v : Vector3.zero; }
-        public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { m_IKRotations[goal] = goalRotation; }
-        public Quaternion GetIKRotation(AvatarIKGoal goal) { return m_IKRotations.TryGetValue(goal, out Quaternion q) ? q : Quaternion.identity; }
-        public void SetIKPositionWeight(AvatarIKGoal goal, float value) { m_IKPositionWeights[goal] = value; }
-        public float GetIKPositionWeight(AvatarIKGoal goal) { return m_IKPositionWeights.TryGetValue(goal, out float v) ? v : 0f; }
-        public void SetIKRotationWeight(AvatarIKGoal goal, float value) { m_IKRotationWeights[goal] = value; }
-        public float GetIKRotationWeight(AvatarIKGoal goal) { return m_IKRotationWeights.TryGetValue(goal, out float v) ? v : 0f; }
+        // No poses: IK goals move nothing.
+        public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { }
+        public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { }
+        public void SetIKPositionWeight(AvatarIKGoal goal, float value) { }
+        public void SetIKRotationWeight(AvatarIKGoal goal, float value) { }
 
         // The animation pass: the state's time moves on, the events it passes fire, and the bones get
         // their animated pose back (so LateUpdate offsets on a bone do not pile up, as in Unity).
@@ -203,22 +193,13 @@ namespace UnityEngine
     {
         [NonSerialized]
         private readonly List<AnimationState> m_States = new List<AnimationState>();
-        [NonSerialized]
-        private AnimationState m_Playing;
 
         public void CrossFade(string animation, float fadeLength)
         {
-            m_Playing = m_States.Find(s => s.name == animation);
-            if (m_Playing == null)
+            if (!m_States.Exists(s => s.name == animation))
             {
-                m_Playing = new AnimationState { name = animation };
-                m_States.Add(m_Playing);
+                m_States.Add(new AnimationState { name = animation });
             }
-        }
-
-        public bool IsPlaying(string name)
-        {
-            return m_Playing != null && m_Playing.name == name;
         }
 
         public IEnumerator GetEnumerator()

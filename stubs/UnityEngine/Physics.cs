@@ -171,12 +171,6 @@ namespace UnityEngine
 
         public static Vector3 gravity { get; set; } = DefaultGravity;
 
-        public static bool Raycast(Vector3 origin, Vector3 direction)
-        {
-            RaycastHit hit;
-            return Raycast(origin, direction, out hit, float.PositiveInfinity);
-        }
-
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
         {
             RaycastHit hit;

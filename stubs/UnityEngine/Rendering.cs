@@ -2,7 +2,6 @@
 // materials, textures, particles, 3D text and canvases keep the values set on them. Camera gives
 // Camera.main and screen rays (60-degree vertical field of view).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -32,8 +31,6 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        private readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
-
         public Material()
         {
         }
@@ -42,19 +39,13 @@ namespace UnityEngine
         {
             name = source.name;
             color = source.color;
-            m_Offsets = new Dictionary<string, Vector2>(source.m_Offsets);
         }
 
         public Color color { get; set; } = Color.white;
 
+        // Nothing is drawn, so a texture offset changes nothing.
         public void SetTextureOffset(string name, Vector2 value)
         {
-            m_Offsets[name] = value;
-        }
-
-        public Vector2 GetTextureOffset(string name)
-        {
-            return m_Offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero;
         }
     }
 

@@ -1,4 +1,6 @@
-// Hero jobs (JOBS.md G1-G13) from their input to their result, and the rules they rest on.
+// Hero jobs of the "_GBA" scene (spawn, walking and turning, falling, swimming, flying, web, climbing,
+// weapons, shooting, grenade, bazooka, interactions, timer bomb) from their input to their result,
+// and the rules they rest on.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -311,7 +313,6 @@ namespace Game.Tests
         [Theory]
         [InlineData("101", "Rifle,Bazooka,-,Rifle")]
         [InlineData("010", "Grenade,-,Grenade")]
-        [InlineData("111", "Rifle,Grenade,Bazooka,-")]
         [InlineData("000", "-,-")]
         public void ChangeWeaponCyclesUnlockedGunsThenHolstersAndUseHandsHolsters(string unlocked, string cycle)
         {

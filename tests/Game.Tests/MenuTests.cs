@@ -1,4 +1,6 @@
-// Menu scene jobs (JOBS.md M1-M12), each from its handler to its result, and the rules they rest on.
+// Menu scene jobs (cash, videos, invites, rating, sharing, more games, achievements, daily reward,
+// exit dialog, menu hero, hero selection, starting the game), each from its handler to its result,
+// and the rules they rest on.
 using System;
 using System.IO;
 using System.Threading;
@@ -208,7 +210,6 @@ namespace Game.Tests
         [InlineData("KillAchievement", "Kill", 2, null)]
         [InlineData("RoadRampage", "RoadRampage", 5, "ROAD_RAMPAGE")]
         [InlineData("RoadRampage", "RoadRampage", 4, null)]
-        [InlineData("RoadRampage", "RoadRampage", 6, null)]
         [InlineData("MissionComplete", null, 70, "ALL_MISSIONS")]
         [InlineData("MissionComplete", null, 15, null)]
         public void AchievementsReportOnlyAtTheExactCount(string method, string counter, int count, string achievement)

@@ -1,5 +1,5 @@
-// Mission jobs (JOBS.md X1-X13): the mission cycle and each mission type, through MissionManager,
-// MissionUI and the missions of the "_GBA" scene as the game joins them.
+// Mission jobs: the mission cycle, each mission type and sharing the mission picture, through
+// MissionManager, MissionUI and the missions of the "_GBA" scene as the game joins them.
 using System;
 using System.IO;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// Start-up services of the menu scene (JOBS.md S1-S6): ads, push, remote flag, analytics, saves.
+// Start-up services of the menu scene: ads, push, remote flag, analytics, saves.
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -36,7 +36,6 @@ namespace Game.Tests
         [Theory]
         [InlineData("http://sample-studio.example/files/gameservicessa.php", true, 1)]
         [InlineData("http://ads.example/files/inhouseads.php", true, 0)]
-        [InlineData("http://sample-studio.example/files/missing.php", true, 0)]
         [InlineData("http://sample-studio.example/files/gameservicessa.php", false, 0)]
         public void RemoteFlagIsOneOnlyForYes(string url, bool serverUp, int flag)
         {

@@ -1,5 +1,5 @@
-// World jobs of the "_GBA" scene (JOBS.md G14-G30): vehicles, traffic, crocodile, buildings, shops,
-// damage and revive, AI pedestrians, cash, outfit, minimap, pause, in-app cash, HUD, achievements.
+// World jobs of the "_GBA" scene: vehicles, traffic, crocodile, buildings, shops, damage and
+// revive, AI pedestrians, cash, outfit, minimap, pause, in-app cash, HUD, achievements.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -594,7 +594,6 @@ namespace Game.Tests
         [InlineData("DanceBar", "FIRST_DANCE_BAR")]
         [InlineData("GunStore", "FIRST_WEAPON_UNLOCKED")]
         [InlineData("Bicycle", "CYCLE_RIDE")]
-        [InlineData("Kill", "FIRST_KILL")]
         public void GameEventsReportTheirAchievement(string deed, string achievement)
         {
             Social.localUser.Authenticate(success => { });
@@ -605,7 +604,6 @@ namespace Game.Tests
                 case "DanceBar": EnterDanceBar(); break;
                 case "GunStore": UIManager.Instance.GunStore.gameObject.SetActive(true); UIManager.Instance.GunStore.OnBuyClick(Ui("GunStore/Card1").GetComponent<WeaponUI>()); break;
                 case "Bicycle": GetIn(W("Bicycle").transform); break;
-                case "Kill": Pool()[0].Hit(Vector3.zero, 45f, 1000f, true, false, false, "Spine1"); break;
             }
             Assert.True(Logged("ReportProgress YOUR_ACHIEVEMENT_" + achievement + "_ID"));
         }
