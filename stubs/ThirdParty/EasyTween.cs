@@ -8,8 +8,9 @@ using UITween;
 public class EasyTween : MonoBehaviour
 {
     public AnimationParts animationParts = new AnimationParts();
-    public float duration = 1f;
     public UnityEvent onOpenEnd = new UnityEvent();
+
+    private const float Duration = 1f;
 
     private float m_OpenTime = -1f;
 
@@ -35,7 +36,7 @@ public class EasyTween : MonoBehaviour
             return;
         }
         m_OpenTime += Time.deltaTime;
-        if (m_OpenTime >= duration)
+        if (m_OpenTime >= Duration)
         {
             m_OpenTime = -1f;
             onOpenEnd.Invoke();

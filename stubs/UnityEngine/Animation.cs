@@ -163,7 +163,7 @@ namespace UnityEngine
             m_NormalizedTime += Time.deltaTime * speed;
             if (m_Clips.TryGetValue(m_State, out AnimationClip clip))
             {
-                foreach (AnimationEvent evt in clip.events.ToArray())
+                foreach (AnimationEvent evt in clip.events)
                 {
                     float cycle = clip.isLooping ? Math.Max(0f, (float)Math.Ceiling(before - evt.time)) : 0f;
                     if (before <= evt.time + cycle && evt.time + cycle < m_NormalizedTime)

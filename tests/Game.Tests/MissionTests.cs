@@ -288,9 +288,7 @@ namespace Game.Tests
             GameObject target = GameObject.Find("BlastTarget");
             // Walked up to it (the plant starts from a fresh idle, as after a walk).
             Hero.position = target.transform.position + new Vector3(0f, -1.05f, -2.6f);
-            CrossPlatformInputManager.SetAxis("Joystick_Vertical", 0.6f);
-            EngineHost.RunSeconds(0.5f);
-            CrossPlatformInputManager.SetAxis("Joystick_Vertical", 0f);
+            Drive(0f, 0.6f, 0.5f);
             EngineHost.RunFrames(2);
             Press("TimerBomb");
             Assert.True(RunUntil(() => !target.activeSelf, 5.6f));
