@@ -122,10 +122,12 @@ namespace Game.Tests
             int countdown = int.Parse(Info.Split(' ')[5]);
             Assert.InRange(countdown, 29, 58);
             Assert.Equal("Your next mission starts in " + countdown + " seconds", Info);
+            Assert.True(Shown("MissionInfo"));
             Assert.False(RunUntil(() => Shown("MissionPopUp"), countdown - 0.5f));
 
             GenericMission mission = NextContract();
             Assert.Equal(1, mission.index);
+            Assert.False(Shown("MissionInfo"));
             Assert.Equal("Mission", Label("MissionPopUp/Header"));
             Assert.Equal("Kill a pedestrian.\n", Label("MissionPopUp/Summary"));
             Assert.Equal("Start Mission", Label("MissionPopUp/ButtonText"));
@@ -135,6 +137,8 @@ namespace Game.Tests
             Assert.False(Shown("MissionPopUp"));
             Assert.True(Shown("MissionTimer"));
             Assert.Equal("Time Remaining : 298 sec", UI.missionTimerText.text);
+            Assert.True(Shown("MissionInfo"));
+            Assert.Equal("1 pedestrian left!", Info);
         }
 
         [Fact]
@@ -159,6 +163,7 @@ namespace Game.Tests
             Assert.Equal(cash + 200 + 500, Cash);
             Assert.Equal(1, DataSerialization.Load<PlayerData>(new PlayerData().FileName).currentMission);
             Assert.False(Shown("MissionTimer"));
+            Assert.False(Shown("MissionInfo"));
             UI.OnOkButtonClick();
             Assert.IsType<GenericGetCashMission>(NextContract());
         }
@@ -250,6 +255,12 @@ namespace Game.Tests
         {
             Accept(Contract(7));
             Assert.True(Completed(0.1f));
+            // The story never opened the info panel, so its end leaves it closed for the next countdown.
+            Assert.False(Shown("MissionInfo"));
+            UI.OnOkButtonClick();
+            EngineHost.RunSeconds(2.1f);
+            Assert.True(Shown("MissionInfo"));
+            Assert.StartsWith("Your next mission starts in ", Info);
         }
 
         [Fact]
