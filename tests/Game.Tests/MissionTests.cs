@@ -156,6 +156,7 @@ namespace Game.Tests
             GenericMission mission = Accept(Contract(1));
             int cash = Cash;
             Shoot(Array.Find(UnityEngine.Object.FindObjectsOfType<Pedestrian>(), p => p.weAreAI && p.GetAlive()));
+            Assert.True(Ui("CashRecieved").activeSelf);
             Assert.True(Completed());
             EngineHost.RunFrames(2);
             Sprite[] pictures = (Sprite[])typeof(MissionUI).GetField("m_MissionCompletedSprites", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UI);
@@ -164,8 +165,12 @@ namespace Game.Tests
             Assert.Equal(1, DataSerialization.Load<PlayerData>(new PlayerData().FileName).currentMission);
             Assert.False(Shown("MissionTimer"));
             Assert.False(Shown("MissionInfo"));
+            // The kill's 200 opened the cash pop-up; the mission's 500 toggled it closed, off the screen.
+            EngineHost.RunSeconds(2f);
+            Assert.False(Ui("CashRecieved").activeSelf);
             UI.OnOkButtonClick();
             Assert.IsType<GenericGetCashMission>(NextContract());
+            Assert.Equal(cash + 200 + 500, SavedCash());
         }
 
         [Fact]

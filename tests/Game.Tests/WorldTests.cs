@@ -416,24 +416,6 @@ namespace Game.Tests
             Assert.True(GameObject.Find("MissionManager/GetMoneySound").GetComponent<AudioSource>().isPlaying);
         }
 
-        // The kill that finishes mission 1 pays 200, then the mission's 500: that second payment
-        // toggles the tween closed, which takes the pop-up off the screen.
-        [Fact]
-        public void KillThatFinishesAMissionLeavesNoCashReceived()
-        {
-            LoadGame();
-            Assert.True(RunUntil(() => Ui("MissionUI/MissionPopUp").activeSelf, 63f));
-            UIManager.Instance.Mission.OnOkButtonClick();
-            EngineHost.RunFrames(2);
-            Pedestrian ped = Pool()[0];
-            ped.Hit(ped.transform.position, 45f, 1000f, true, false, false, "Spine1");
-            GameObject popUp = Ui("CashRecieved");
-            Assert.True(popUp.activeSelf);
-            EngineHost.RunSeconds(2f);
-            Assert.False(popUp.activeSelf);
-            Assert.Equal(700, Saved().actualTotalCash);
-        }
-
         [Theory]
         [InlineData(new int[0], new[] { 0 })]
         [InlineData(new[] { 10 }, new[] { 2, 0 })]
