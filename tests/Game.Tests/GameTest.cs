@@ -39,6 +39,19 @@ namespace Game.Tests
             EngineHost.RunFrames(2);
         }
 
+        // The game with the weapons a save has unlocked ("101": rifle and bazooka).
+        protected static void LoadGameWith(string unlocked)
+        {
+            ConfigSaver.LoadIfNotExists();
+            for (int i = 0; i < unlocked.Length; i++)
+            {
+                ConfigSaver.CONFIG_SAVER.parameters.listOfUnlockedWeapons[i] = unlocked[i] - '0';
+            }
+            ConfigSaver.CONFIG_SAVER.SaveConfig();
+            ConfigSaver.CONFIG_SAVER = null;
+            LoadGame();
+        }
+
         protected static bool RunUntil(Func<bool> done, float seconds)
         {
             for (int i = 0; i < seconds / 0.02f && !done(); i++)

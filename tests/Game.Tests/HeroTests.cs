@@ -56,19 +56,6 @@ namespace Game.Tests
             return UnityEngine.Object.FindObjectsOfType<Pedestrian>().Where(p => p.weAreAI && p.LinkedSpawner).ToArray();
         }
 
-        // The game with the weapons a save has unlocked ("101": rifle and bazooka).
-        static void LoadGameWith(string unlocked)
-        {
-            ConfigSaver.LoadIfNotExists();
-            for (int i = 0; i < unlocked.Length; i++)
-            {
-                ConfigSaver.CONFIG_SAVER.parameters.listOfUnlockedWeapons[i] = unlocked[i] - '0';
-            }
-            ConfigSaver.CONFIG_SAVER.SaveConfig();
-            ConfigSaver.CONFIG_SAVER = null;
-            LoadGame();
-        }
-
         static void Arm(string unlocked)
         {
             LoadGameWith(unlocked);

@@ -153,9 +153,18 @@ namespace Game.Tests
         [Fact]
         public void KillingAPedestrianFinishesPaysSavesAndLeadsToTheNextMission()
         {
-            GenericMission mission = Accept(Contract(1));
+            // A fresh save with the rifle: mission 1 is next; the hero draws the rifle and fires at a street pedestrian.
+            LoadGameWith("100");
+            GenericMission mission = Accept(NextContract());
             int cash = Cash;
-            Shoot(Array.Find(UnityEngine.Object.FindObjectsOfType<Pedestrian>(), p => p.weAreAI && p.GetAlive()));
+            Press("ChangeWeapon");
+            EngineHost.RunSeconds(1.2f);
+            Pedestrian target = Array.Find(UnityEngine.Object.FindObjectsOfType<Pedestrian>(), p => p.weAreAI && p.LinkedSpawner);
+            Hero.position = target.transform.position + new Vector3(0f, 0f, -6f);
+            Hero.rotation = Quaternion.identity;
+            CrossPlatformInputManager.SetButtonDown("Attack1Button");
+            Assert.True(RunUntil(() => !target.GetAlive(), 0.5f));
+            CrossPlatformInputManager.SetButtonUp("Attack1Button");
             Assert.True(Ui("CashRecieved").activeSelf);
             Assert.True(Completed());
             EngineHost.RunFrames(2);
