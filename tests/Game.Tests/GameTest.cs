@@ -1,6 +1,7 @@
 // Base of every test: a fresh engine, a fresh save folder and the example's scene builders.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
@@ -50,6 +51,28 @@ namespace Game.Tests
             ConfigSaver.CONFIG_SAVER.SaveConfig();
             ConfigSaver.CONFIG_SAVER = null;
             LoadGame();
+        }
+
+        // The street pedestrians PedestrianManager linked to the spawners near the hero.
+        protected static Pedestrian[] StreetPeds()
+        {
+            return UnityEngine.Object.FindObjectsOfType<Pedestrian>().Where(p => p.weAreAI && p.LinkedSpawner).ToArray();
+        }
+
+        protected static void Arm(string unlocked)
+        {
+            LoadGameWith(unlocked);
+            Hold("ChangeWeapon");
+            EngineHost.RunSeconds(1.2f);
+        }
+
+        // A virtual button held for some frames, then released.
+        protected static void Hold(string button, int frames = 2)
+        {
+            CrossPlatformInputManager.SetButtonDown(button);
+            EngineHost.RunFrames(frames);
+            CrossPlatformInputManager.SetButtonUp(button);
+            EngineHost.RunFrames(1);
         }
 
         protected static bool RunUntil(Func<bool> done, float seconds)

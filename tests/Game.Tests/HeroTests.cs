@@ -29,15 +29,6 @@ namespace Game.Tests
             return ped.transform.Find("PedBase").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(clip);
         }
 
-        // A virtual button held for some frames, then released.
-        static void Hold(string button, int frames = 2)
-        {
-            CrossPlatformInputManager.SetButtonDown(button);
-            EngineHost.RunFrames(frames);
-            CrossPlatformInputManager.SetButtonUp(button);
-            EngineHost.RunFrames(1);
-        }
-
         static void Stick(float vertical)
         {
             CrossPlatformInputManager.SetAxis("Joystick_Vertical", vertical);
@@ -48,19 +39,6 @@ namespace Game.Tests
             Hero.transform.position = at;
             Hero.transform.rotation = Quaternion.Euler(0f, yaw, 0f);
             EngineHost.RunFrames(4);
-        }
-
-        // The street pedestrians PedestrianManager linked to the spawners near the hero.
-        static Pedestrian[] StreetPeds()
-        {
-            return UnityEngine.Object.FindObjectsOfType<Pedestrian>().Where(p => p.weAreAI && p.LinkedSpawner).ToArray();
-        }
-
-        static void Arm(string unlocked)
-        {
-            LoadGameWith(unlocked);
-            Hold("ChangeWeapon");
-            EngineHost.RunSeconds(1.2f);
         }
 
         // The gun in the hero's hand ("-" for none); the HUD shows its picture.

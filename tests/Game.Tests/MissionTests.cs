@@ -153,13 +153,11 @@ namespace Game.Tests
         [Fact]
         public void KillingAPedestrianFinishesPaysSavesAndLeadsToTheNextMission()
         {
-            // A fresh save with the rifle: mission 1 is next; the hero draws the rifle and fires at a street pedestrian.
-            LoadGameWith("100");
+            // A fresh save with the rifle drawn: mission 1 is next; the hero fires at a street pedestrian.
+            Arm("100");
             GenericMission mission = Accept(NextContract());
             int cash = Cash;
-            Press("ChangeWeapon");
-            EngineHost.RunSeconds(1.2f);
-            Pedestrian target = Array.Find(UnityEngine.Object.FindObjectsOfType<Pedestrian>(), p => p.weAreAI && p.LinkedSpawner);
+            Pedestrian target = StreetPeds()[0];
             Hero.position = target.transform.position + new Vector3(0f, 0f, -6f);
             Hero.rotation = Quaternion.identity;
             CrossPlatformInputManager.SetButtonDown("Attack1Button");

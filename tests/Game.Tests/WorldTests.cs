@@ -146,7 +146,7 @@ namespace Game.Tests
         {
             LoadGame();
             EngineHost.RunSeconds(3f);
-            Pedestrian prey = UnityEngine.Object.FindObjectsOfType<Pedestrian>().First(p => p.weAreAI && p.LinkedSpawner);
+            Pedestrian prey = StreetPeds()[0];
             GameObject croc = W("Crocodrile");
             croc.SetActive(true);
             EngineHost.RunFrames(1);
