@@ -368,7 +368,7 @@ namespace Example
             Add<CharacterSound>(pedBase);
             Child(Child(Child(Child(pedBase, "mixamorig:Hips"), "mixamorig:Spine1"), "mixamorig:Spine2"), "mixamorig:Chest");
             Add<MeshRenderer>(Child(pedBase, "H_DDS_CrowdRes"));
-            Child(Child(Child(pedBase, "Bip001"), "Bip001 Pelvis"), "Bip001 Spine");
+            Rig(pedBase);
             Add<CharacterSetUp>(hero, "m_TempCharacters", new[] { HeroModel("Hero1"), HeroModel("Hero2") },
                 "m_SkinnedMeshCharacters", new[] { Child(pedBase, "Hero1Mesh"), Child(pedBase, "Hero2Mesh") });
 
@@ -435,12 +435,28 @@ namespace Example
             animator.SetClip(state, clip);
         }
 
+        // The bones under "Bip001 Pelvis" that a hero's parts go onto.
+        public static readonly string[] HeroBones = { "Bip001 Spine", "Bip001 L Thigh", "Bip001 R Thigh" };
+
+        public static void Rig(GameObject body)
+        {
+            GameObject pelvis = Child(Child(body, "Bip001"), "Bip001 Pelvis");
+            foreach (string bone in HeroBones)
+            {
+                Child(pelvis, bone);
+            }
+        }
+
         // What CharacterSetUp instantiates for a hero: its parts under "Group_3", each named after the
         // rig bone it goes onto.
-        static GameObject HeroModel(string name)
+        public static GameObject HeroModel(string name)
         {
             GameObject model = Root(name + "Model");
-            Add<MeshRenderer>(Child(Child(Child(model, "Group_3"), "Bip001 Spine"), name + "Suit"));
+            GameObject parts = Child(model, "Group_3");
+            foreach (string bone in HeroBones)
+            {
+                Add<MeshRenderer>(Child(Child(parts, bone), name + "Suit"));
+            }
             return EngineHost.MakePrefab(model);
         }
 

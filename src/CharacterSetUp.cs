@@ -33,7 +33,7 @@ public class CharacterSetUp : MonoBehaviour
         int index = 0;
         while (index < pullfrom)
         {
-            Transform source = person.transform.GetChild(index);
+            Transform source = person.transform.GetChild(0);
 
             Transform index_transform_source = source;
 

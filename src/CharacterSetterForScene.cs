@@ -27,13 +27,13 @@ public class CharacterSetterForScene : MonoBehaviour {
 		temporaryCharacter.layer = 17;
         person.transform.parent = m_SkinnedMeshCharacters[charIndex - 1].transform.parent;
         // The pass count comes from the number of children under the destination bone. Each pass
-        // takes the Group_3 child at the current index.
+        // takes the first child left under Group_3, since each move takes a part out of it.
         int pullfrom = m_SkinnedMeshCharacters[charIndex - 1].transform.parent.Find("Bip001").GetChild(0).childCount;
 
         int index = 0;
         while (index < pullfrom)
         {
-            Transform source = person.transform.GetChild(index);
+            Transform source = person.transform.GetChild(0);
 
             Transform index_transform_source = source;
 

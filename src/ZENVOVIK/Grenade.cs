@@ -63,7 +63,8 @@ namespace ZENVOVIK {
 
 		/// <summary>
 		/// Speed comes from v = sqrt(d·g / sin 2θ) with θ fixed at 30°, applied along a direction
-		/// raised 30° above horizontal, and target height is folded into d as disY / tan 30°.
+		/// raised 30° above horizontal, and target height is folded into d as disY / tan 30°, with d
+		/// kept from going below 0 for a target steeply below.
 		/// Example: a level target 10 units away with g 9.81 gives sqrt(10·9.81/0.866) ≈ 10.6.
 		/// </summary>
 		protected override Vector3 GetForce (Vector3 targetPosition) {
@@ -74,7 +75,7 @@ namespace ZENVOVIK {
 			float disXZ = dis.magnitude;
 			float angle = sinAngle*Mathf.Deg2Rad;
 			dis.y = disXZ*Mathf.Tan (angle);
-			disXZ += disY/Mathf.Tan (angle);
+			disXZ = Mathf.Max (disXZ + disY/Mathf.Tan (angle), 0f);
 			float vXZ = Mathf.Sqrt (disXZ*Physics.gravity.magnitude/Mathf.Sin (2*angle));
 			return vXZ*dis.normalized;
 		}

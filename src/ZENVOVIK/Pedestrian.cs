@@ -1225,7 +1225,7 @@ namespace ZENVOVIK
                         while (searchingTheNextOneUnlocked)
                         {
                             actualWeaponIndex++;
-                            if (ConfigSaver.CONFIG_SAVER.parameters.listOfUnlockedWeapons[actualWeaponIndex] == 1)
+                            if (actualWeaponIndex < weaponList.Count && ConfigSaver.CONFIG_SAVER.parameters.listOfUnlockedWeapons[actualWeaponIndex] == 1)
                             {
                                 searchingTheNextOneUnlocked = false;
                                 foundTheNextOneUnlocked = true;
@@ -2977,6 +2977,11 @@ namespace ZENVOVIK
 
 		void ChangeAIState()
 		{
+			// The hero may have walked out of the pedestrian's area since the gesture.
+			if(m_AIPedestrian == null)
+			{
+				return;
+			}
 			switch(m_AIPedestrian.visualType)
 			{
 				case cVisualType.danceBarFemale:
@@ -3027,7 +3032,7 @@ namespace ZENVOVIK
 				{
 					m_AIPedestrian.actualAnimationName = "Dancing";
 					m_IsInteracting = false;
-					interactionType  = InteractionType.None;
+					this.interactionType  = InteractionType.None;
 				}
 			}
 		}

@@ -29,7 +29,6 @@ namespace ZENVOVIK
 
             int playerIndex = 1;
             int playerSpawnPoint = Random.Range(0, m_PlayerSpawnPoint.Length);
-            playerSpawnPoint = 1;
 
             Pedestrian spawnedPlayerPed =  Instantiate(m_PlayerPed[playerIndex - 1],
                 m_PlayerSpawnPoint[playerSpawnPoint].position, m_PlayerSpawnPoint[playerSpawnPoint].rotation);

@@ -80,6 +80,9 @@ namespace ZENVOVIK
 					m_InteractionAudioSource.PlayOneShot( m_KilledPedestrian[n]);
 					break;
 				case AudioType.Abuse:
+					n = Random.Range (0, m_AbusePedestrian.Length);
+					m_InteractionAudioSource.PlayOneShot( m_AbusePedestrian[n]);
+					break;
 				case AudioType.ProvokePedestrian:
 					n = Random.Range (0, m_ProvokePedestrian.Length);
 					m_InteractionAudioSource.PlayOneShot( m_ProvokePedestrian[n]);

@@ -71,11 +71,13 @@ namespace Game.Tests
             Assert.True(Part("FireWeb").gameObject.activeSelf);
         }
 
+        // The spawn point is drawn at random: seed 1 draws the first, seed 2 the second.
         [Theory]
-        [InlineData(1, 1.81f)]
-        [InlineData(2, 1.7f)]
-        public void SceneStartSpawnsTheChosenHeroUnderTheCameraAndIcons(int chosen, float height)
+        [InlineData(1, 1.81f, 1, "PlayerSpawnPoint1")]
+        [InlineData(2, 1.7f, 2, "PlayerSpawnPoint2")]
+        public void SceneStartSpawnsTheChosenHeroUnderTheCameraAndIcons(int chosen, float height, int seed, string spawn)
         {
+            UnityEngine.Random.InitState(seed);
             PlayerPrefs.SetInt("Player", chosen);
             EngineHost.LoadScene(Constant.GAME_SCENE);
             EngineHost.RunFrames(2);
@@ -83,9 +85,12 @@ namespace Game.Tests
             GameObject hero = GameObject.Find("MainPedestrian");
             Assert.Same(hero, Hero.gameObject);
             Assert.Same(Hero, MainManager.MAIN_MANAGER.mainCharacter);
-            Near(World("PlayerSpawnPoint2").position, hero.transform.position);
+            Near(World(spawn).position, hero.transform.position);
             Assert.Same(Part("mainFocus"), Camera.main.transform.parent);
-            Assert.NotNull(Part("PedBase/Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine/Hero" + chosen + "Suit"));
+            foreach (string bone in Example.Scenes.HeroBones)
+            {
+                Assert.NotNull(Part("PedBase/Bip001/Bip001 Pelvis/" + bone + "/" + bone + "/Hero" + chosen + "Suit"));
+            }
             Assert.Null(Part("PedBase/Hero" + chosen + "Mesh"));
             Assert.NotNull(Part("PedBase/Hero" + (3 - chosen) + "Mesh"));
             Assert.Equal(height, hero.GetComponent<BoxCollider>().size.y);
@@ -93,6 +98,25 @@ namespace Game.Tests
             hero.transform.position = new Vector3(300f, 0f, 0f);
             EngineHost.RunFrames(1);
             Near(new Vector3(170f, 50f, 0f), World("GunStore/MapIcon").position);
+        }
+
+        // CharacterSetterForScene makes the same swap on a scene's own rig.
+        [Fact]
+        public void SceneSetterMovesEveryPartOfTheChosenHeroOntoTheRig()
+        {
+            PlayerPrefs.SetInt("Player", 1);
+            GameObject stage = Example.Scenes.Root("Stage");
+            Example.Scenes.Rig(stage);
+            Example.Scenes.Add<CharacterSetterForScene>(stage, "m_TempCharacters", new[] { Example.Scenes.HeroModel("Hero1") },
+                "m_SkinnedMeshCharacters", new[] { Example.Scenes.Child(stage, "Hero1Mesh") });
+            stage.SetActive(true);
+            EngineHost.RunFrames(2);
+
+            foreach (string bone in Example.Scenes.HeroBones)
+            {
+                Assert.NotNull(stage.transform.Find("Bip001/Bip001 Pelvis/" + bone + "/" + bone + "/Hero1Suit"));
+            }
+            Assert.Null(stage.transform.Find("Hero1Mesh"));
         }
 
         [Theory]
@@ -104,12 +128,13 @@ namespace Game.Tests
         public void JoystickMovesTheHeroWithClipAndFootsteps(int dx, int dy, string clip, float vx, float vz)
         {
             LoadGame();
+            Vector3 start = Hero.transform.position;
             JoystickArea area = Ui("GameUI/JoystickArea").GetComponent<JoystickArea>();
             area.OnPointerDown(new PointerEventData { position = new Vector2(200f, 200f) });
             area.OnDrag(new PointerEventData { position = new Vector2(200f + dx, 200f + dy) });
             EngineHost.RunSeconds(1f);
 
-            Near(new Vector3(vx, 0f, vz), Hero.transform.position);
+            Near(start + new Vector3(vx, 0f, vz), Hero.transform.position);
             Assert.True(Plays(Hero, clip));
             Assert.False(UIManager.Instance.shootButtonContainer.activeSelf);
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<AudioSource>(), s => s.gameObject == Hero.gameObject && s.clip != null);
@@ -117,7 +142,7 @@ namespace Game.Tests
 
             area.OnPointerUp(new PointerEventData { position = new Vector2(200f + dx, 200f + dy) });
             EngineHost.RunSeconds(0.5f);
-            Near(new Vector3(vx, 0f, vz), Hero.transform.position, 0.15f);
+            Near(start + new Vector3(vx, 0f, vz), Hero.transform.position, 0.15f);
             Assert.True(Plays(Hero, "vincent@idlenormal"));
             Assert.True(UIManager.Instance.shootButtonContainer.activeSelf);
         }
@@ -127,6 +152,7 @@ namespace Game.Tests
         public void LookTouchpadTurnsTheHeroAndHisWalk()
         {
             LoadGame();
+            Vector3 start = Hero.transform.position;
             CrossPlatformInputManager.SetAxis("MoveTouchpad_X", 1f);
             EngineHost.RunFrames(180);
             CrossPlatformInputManager.SetAxis("MoveTouchpad_X", 0f);
@@ -134,7 +160,7 @@ namespace Game.Tests
 
             Stick(0.6f);
             EngineHost.RunSeconds(1f);
-            Near(new Vector3(2f, 0f, 0f), Hero.transform.position);
+            Near(start + new Vector3(2f, 0f, 0f), Hero.transform.position);
         }
 
         // Off the roof's edge he falls (no control) and lands on the ground, then runs on.
@@ -179,6 +205,7 @@ namespace Game.Tests
         public void FlyTakesOffBoostsAndLandsSwappingTheHudButtons()
         {
             LoadGame();
+            Vector3 start = Hero.transform.position;
             Assert.Equal("FlyButton", FlyButtons());
             Hold("Fly");
             Assert.Equal("FlyBoostButton,LandButton", FlyButtons());
@@ -189,11 +216,11 @@ namespace Game.Tests
 
             Stick(1f);
             EngineHost.RunSeconds(1f);
-            Assert.Equal(30f, Hero.transform.position.z, 1);
+            Assert.Equal(start.z + 30f, Hero.transform.position.z, 1);
             Assert.True(Part("FlyEffect").gameObject.activeSelf);
             CrossPlatformInputManager.SetButtonDown("FlyBoost");
             EngineHost.RunSeconds(1f);
-            Assert.True(Hero.transform.position.z > 75f);
+            Assert.True(Hero.transform.position.z > start.z + 75f);
             CrossPlatformInputManager.SetButtonUp("FlyBoost");
             float z = Hero.transform.position.z;
             EngineHost.RunSeconds(1f);
@@ -205,7 +232,7 @@ namespace Game.Tests
             Assert.Equal(Pedestrian.cPedState.falling, Hero.pedState);
             EngineHost.RunSeconds(3f);
             Assert.Equal(Pedestrian.cPedState.idle, Hero.pedState);
-            Near(new Vector3(0f, 0f, z + 30f), Hero.transform.position, 0.1f);
+            Near(new Vector3(start.x, 0f, z + 30f), Hero.transform.position, 0.1f);
         }
 
         // Facing the "Building" tower 25 m ahead, or open ground.
@@ -279,6 +306,7 @@ namespace Game.Tests
         [InlineData("101", "Rifle,Bazooka,-,Rifle")]
         [InlineData("010", "Grenade,-,Grenade")]
         [InlineData("000", "-,-")]
+        [InlineData("0011", "Bazooka,-,Bazooka")]
         public void ChangeWeaponCyclesUnlockedGunsThenHolstersAndUseHandsHolsters(string unlocked, string cycle)
         {
             LoadGameWith(unlocked);
@@ -354,6 +382,24 @@ namespace Game.Tests
             Assert.Equal("Grenade", Gun());
         }
 
+        // Looking down at the ground by his feet, far more than 30 degrees below the grenade: it drops
+        // there and bursts.
+        [Fact]
+        public void GrenadeAimedSteeplyDownDropsAndBursts()
+        {
+            Arm("010");
+            Place(new Vector3(0f, 0f, 15f), 180f);
+            Camera.main.transform.localRotation = Quaternion.Euler(40f, 0f, 0f);
+            Transform grenade = Part("Weapons/WeaponsContainer/Grenade");
+            Hold("Attack1Button");
+            EngineHost.RunSeconds(0.5f);
+            Assert.Null(grenade.parent);
+            Assert.InRange(grenade.position.y, 0f, 1.3f);
+            EngineHost.RunSeconds(1f);
+
+            Assert.True(Logged("hit : Grenade"));
+        }
+
         // The missile's collider comes on after 0.2 s (8 m), so the car is 14 m off.
         [Fact]
         public void BazookaMissileBlowsUpTheCarItHits()
@@ -395,6 +441,22 @@ namespace Game.Tests
             Assert.Equal(life, ped.life);
             Assert.Equal(dancer, Plays(ped, "Dancing"));
             Assert.Equal(!dancer, ped.AIState == Pedestrian.cAIState.killing || ped.triyingToScape);
+        }
+
+        // The pedestrian would react 2 s after the gesture; the hero has walked off by then.
+        [Fact]
+        public void WalkingOffAfterTheMiddleFingerLeavesThePedestrianBe()
+        {
+            LoadGame();
+            Pedestrian ped = StreetPeds()[0];
+            Place(ped.transform.position + new Vector3(0f, 0f, -1.2f));
+            Hold("MiddleFinger");
+            Place(ped.transform.position + new Vector3(0f, 0f, -20f));
+            Assert.False(ped.isPlayerNearBy);
+            EngineHost.RunSeconds(2.5f);
+
+            Assert.False(Logged("Exception"));
+            Assert.Equal(Pedestrian.cAIState.peace, ped.AIState);
         }
 
         // The plant clip's events show the bomb and set it searching; it ticks 2 s after sticking, blows 3 s later.
