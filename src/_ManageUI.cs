@@ -1,7 +1,8 @@
 /*
  * Main menu button handlers. OnEnable loads the saved config and shows the cash total. The video
- * buttons and InviteFriends add cash to ConfigSaver.CONFIG_SAVER, refresh the label and save. The
- * other buttons open store pages, share text or show Google Play Games screens.
+ * buttons (once the ad reports the video watched) and InviteFriends add cash to
+ * ConfigSaver.CONFIG_SAVER, refresh the label and save. The other buttons open store pages, share
+ * text or show Google Play Games screens.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,6 +19,9 @@ public class _ManageUI : MonoBehaviour
     private EasyTween m_CashRecievedTween;
     [SerializeField]
     private AudioSource m_CashAudio;
+    // The reward of the video a button asked for, credited when the ad reports it watched.
+    private int m_VideoCash;
+    private RewardedVideoType m_VideoType;
 
     void OnEnable()
     {
@@ -25,6 +29,12 @@ public class _ManageUI : MonoBehaviour
         // having already run when the menu was enabled.
         ConfigSaver.LoadIfNotExists();
         m_CashText.text = "$ " + ConfigSaver.CONFIG_SAVER.parameters.actualTotalCash;
+        IronSourceEvents.onRewardedVideoAdRewardedEvent += RewardedVideoAdRewardedEvent;
+    }
+
+    void OnDisable()
+    {
+        IronSourceEvents.onRewardedVideoAdRewardedEvent -= RewardedVideoAdRewardedEvent;
     }
 
     public void LoadTheGame()
@@ -70,10 +80,9 @@ public class _ManageUI : MonoBehaviour
         // If no video is available, nothing happens and no message is shown.
         if (IronSource.Agent.isRewardedVideoAvailable())
         {
+            m_VideoCash = 1000;
+            m_VideoType = RewardedVideoType.CashPurchase;
             IronSource.Agent.showRewardedVideo();
-            // GiveReward runs right after the show call, in the same method, with no SDK callback
-            // in between.
-            GiveReward(1000, RewardedVideoType.CashPurchase);
         }
     }
 
@@ -81,9 +90,17 @@ public class _ManageUI : MonoBehaviour
     {
         if (IronSource.Agent.isRewardedVideoAvailable())
         {
+            m_VideoCash = 2500;
+            m_VideoType = RewardedVideoType.CashPurchase;
             IronSource.Agent.showRewardedVideo();
-            GiveReward(2500, RewardedVideoType.CashPurchase);
         }
+    }
+
+    // A video that no menu button asked for (at start, for a hero) leaves the type None and credits nothing.
+    void RewardedVideoAdRewardedEvent(IronSourcePlacement placement)
+    {
+        GiveReward(m_VideoCash, m_VideoType);
+        m_VideoType = RewardedVideoType.None;
     }
 
     /// <summary>

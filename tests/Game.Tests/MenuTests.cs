@@ -108,7 +108,19 @@ namespace Game.Tests
         {
             LoadMenu(100);
             Obj("MenuCanvas/CongratsPopUp").SetActive(!popup);
-            Click(typeof(_ManageUI), handler);
+            string atClose = null;
+            Action closed = () => atClose = TextAt(Cash);
+            IronSourceEvents.onRewardedVideoAdClosedEvent += closed;
+            try
+            {
+                Click(typeof(_ManageUI), handler);
+            }
+            finally
+            {
+                IronSourceEvents.onRewardedVideoAdClosedEvent -= closed;
+            }
+            // Credited by the ad's reward callback, before the video closes.
+            Assert.Equal("$ " + (100 + added), atClose);
             Assert.Equal("$ " + (100 + added), TextAt(Cash));
             Assert.Equal(popup, Obj("MenuCanvas/CongratsPopUp").activeSelf);
             Assert.True(Obj("MenuCanvas/CashRecieved").activeSelf);
