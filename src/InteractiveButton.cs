@@ -29,11 +29,11 @@ public class InteractiveButton : MonoBehaviour
 
     public void ToggleInteractionButton(InteractionButtonType interactionButtonType, bool toggle)
     {
-        // The enum value minus one is the array index, and only indices above zero are touched.
-        // For example, a value of 3 toggles element 2, while values of 1 or below change nothing.
+        // The enum value minus one is the array index, so People toggles element 0 and None
+        // changes nothing.
         m_SubInteractiveButtonIndex = (int)interactionButtonType - 1;
 
-        if (m_SubInteractiveButtonIndex > 0)
+        if (m_SubInteractiveButtonIndex >= 0)
         {
             Debug.Log("interactionButtonType : " + interactionButtonType + "  " + toggle);
             m_SubInteractiveButtons[m_SubInteractiveButtonIndex].SetActive(toggle);

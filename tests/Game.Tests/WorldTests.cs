@@ -569,6 +569,9 @@ namespace Game.Tests
             Hero.transform.position = Vector3.zero;
             EngineHost.RunFrames(2);
             Assert.False(door.activeSelf);
+
+            InputManager.INPUT_MANAGER.ToggleInteractionButton(InteractionButtonType.People, true);
+            Assert.True(Ui("GameUI/InteractiveButton/PeopleButton").activeSelf);
         }
 
         [Theory]
