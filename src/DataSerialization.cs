@@ -1,9 +1,9 @@
 /*
  * Stores and restores whole objects as binary files under the app's persistent data folder, keyed
- * by file name. Save writes with BinaryFormatter, while Load and Delete read back through
- * GameTypesBinder, which accepts only types declared in this class's own assembly. IsFileExists
- * and FilePath build the same path from the same name, so a caller can check for a file with the
- * name it later passes to Load.
+ * by file name. Save writes with BinaryFormatter, while Load and Delete (which then removes the
+ * file) read back through GameTypesBinder, which accepts only types declared in this class's own
+ * assembly. IsFileExists and FilePath build the same path from the same name, so a caller can
+ * check for a file with the name it later passes to Load.
  */
 using System.IO;
 using System.Runtime.Serialization;
@@ -39,7 +39,7 @@ public class DataSerialization
         {
             var bf = new BinaryFormatter();
             bf.Binder = new GameTypesBinder();
-            var file = File.Open(FilePath(fileName), FileMode.Open);
+            using var file = File.Open(FilePath(fileName), FileMode.Open);
             var loadedObj = (T) bf.Deserialize(file);
             file.Close();
             return (T) Convert.ChangeType(loadedObj, typeof (T));
@@ -54,9 +54,10 @@ public class DataSerialization
         {
             var bf = new BinaryFormatter();
             bf.Binder = new GameTypesBinder();
-            var file = File.Open(FilePath(fileName), FileMode.Open);
+            using var file = File.Open(FilePath(fileName), FileMode.Open);
             bf.Deserialize(file);
-            file.Flush();
+            file.Close();
+            File.Delete(FilePath(fileName));
         }
     }
 

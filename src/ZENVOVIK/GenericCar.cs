@@ -58,7 +58,9 @@ namespace ZENVOVIK{
 		
 		public override void EnableManualDriving(bool yes){
 			GetComponent<BasicInput>().enabled = yes;
-			GetComponent<FollowAI>().enabled = !yes;
+			if(followAI){
+				followAI.enabled = !yes;
+			}
 		}
 		
 		public override void CheckActivation(){

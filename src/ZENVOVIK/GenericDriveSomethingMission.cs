@@ -26,7 +26,7 @@ namespace ZENVOVIK {
         override public void Reset()
         {
             base.Reset();
-            counterBeforeRealFinish = 0;
+            counterBeforeRealFinish = 4.0f;
             counterDriving = 0;
             ownState = cOwnState.driving;
         }

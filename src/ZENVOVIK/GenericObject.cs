@@ -35,10 +35,6 @@ namespace ZENVOVIK{
 			}
 		}
 		
-		private void OnDestroy () {
-			_INDEX = 0;
-		}
-		
 		public bool IndicatorForcedToDisable{
 			get{
 				return indicatorForcedToDisable;

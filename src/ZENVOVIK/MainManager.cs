@@ -356,6 +356,7 @@ namespace ZENVOVIK
 						Pedestrian.MAIN_PEDESTRIAN.EnableSpecialCamera = false;
 						lastRealVehicle.EnableSpecialCamera = false;
 						mainCharacter = lastRealVehicle;
+						m_SmoothFollow.target = mainCharacter.GetCameraFollowFocus();
 						
 						// Activate close door sound	
 						lastRealVehicle.closeDoorAudioSource.Play();

@@ -209,7 +209,8 @@ namespace Game.Tests
             EnterCar("FoodTruck");
             CrossPlatformInputManager.SetAxis("Joystick_Horizontal", 1f);   // rounds on full lock
             CrossPlatformInputManager.SetAxis("Joystick_Vertical", 1f);
-            Assert.False(Completed(29f));
+            // 30 s of driving, then a 4 s pause before the finish.
+            Assert.False(Completed(33f));
             Assert.True(Completed(2f));
         }
 
