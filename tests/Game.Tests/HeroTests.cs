@@ -71,6 +71,15 @@ namespace Game.Tests
             Assert.True(Part("FireWeb").gameObject.activeSelf);
         }
 
+        // Each of the hero's parts sits on its same-named bone of the rig under body.
+        static void AssertPartsOnRig(Transform body, int hero)
+        {
+            foreach (string bone in Example.Scenes.HeroBones)
+            {
+                Assert.NotNull(body.Find("Bip001/Bip001 Pelvis/" + bone + "/" + bone + "/Hero" + hero + "Suit"));
+            }
+        }
+
         // The spawn point is drawn at random: seed 1 draws the first, seed 2 the second.
         [Theory]
         [InlineData(1, 1.81f, 1, "PlayerSpawnPoint1")]
@@ -87,10 +96,7 @@ namespace Game.Tests
             Assert.Same(Hero, MainManager.MAIN_MANAGER.mainCharacter);
             Near(World(spawn).position, hero.transform.position);
             Assert.Same(Part("mainFocus"), Camera.main.transform.parent);
-            foreach (string bone in Example.Scenes.HeroBones)
-            {
-                Assert.NotNull(Part("PedBase/Bip001/Bip001 Pelvis/" + bone + "/" + bone + "/Hero" + chosen + "Suit"));
-            }
+            AssertPartsOnRig(Part("PedBase"), chosen);
             Assert.Null(Part("PedBase/Hero" + chosen + "Mesh"));
             Assert.NotNull(Part("PedBase/Hero" + (3 - chosen) + "Mesh"));
             Assert.Equal(height, hero.GetComponent<BoxCollider>().size.y);
@@ -112,10 +118,7 @@ namespace Game.Tests
             stage.SetActive(true);
             EngineHost.RunFrames(2);
 
-            foreach (string bone in Example.Scenes.HeroBones)
-            {
-                Assert.NotNull(stage.transform.Find("Bip001/Bip001 Pelvis/" + bone + "/" + bone + "/Hero1Suit"));
-            }
+            AssertPartsOnRig(stage.transform, 1);
             Assert.Null(stage.transform.Find("Hero1Mesh"));
         }
 
