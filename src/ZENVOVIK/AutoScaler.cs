@@ -14,8 +14,8 @@ namespace ZENVOVIK {
         }
 
         void Update() {
-            float m_Value = 1f + Mathf.PingPong(Time.time, 0.25f);
-            transform.localScale = m_Value*baseScale;
+            float factor = 1f + Mathf.PingPong(Time.time, 0.25f);
+            transform.localScale = factor*baseScale;
         }
     }
 }

@@ -42,13 +42,13 @@ namespace ZENVOVIK {
 
             case cOwnState.killingPeople:
 
-                float cashLeft = totalPeopleTarget - PedestrianManager.KILLED_PEOPLE_SINCE_LAST_RESTART;
+                float peopleLeft = totalPeopleTarget - PedestrianManager.KILLED_PEOPLE_SINCE_LAST_RESTART;
 
-                if (cashLeft <= 0.0f)
-                    cashLeft = 0.0f;
-                if (cashLeft > 0.0f)
+                if (peopleLeft <= 0.0f)
+                    peopleLeft = 0.0f;
+                if (peopleLeft > 0.0f)
                 {
-                    UIManager.Instance.Mission.ShowMissionInformation(cashLeft + " pedestrian left!");
+                    UIManager.Instance.Mission.ShowMissionInformation(peopleLeft + " pedestrian left!");
                 }
                 else
                 {

@@ -68,12 +68,12 @@ namespace ZENVOVIK {
 		/// Example: a level target 10 units away with g 9.81 gives sqrt(10·9.81/0.866) ≈ 10.6.
 		/// </summary>
 		protected override Vector3 GetForce (Vector3 targetPosition) {
-			float sinAngle = 30f;
+			float angleInDegrees = 30f;
 			Vector3 dis = targetPosition - transform.position;
 			float disY = dis.y;
 			dis.y = 0;
 			float disXZ = dis.magnitude;
-			float angle = sinAngle*Mathf.Deg2Rad;
+			float angle = angleInDegrees*Mathf.Deg2Rad;
 			dis.y = disXZ*Mathf.Tan (angle);
 			disXZ = Mathf.Max (disXZ + disY/Mathf.Tan (angle), 0f);
 			float vXZ = Mathf.Sqrt (disXZ*Physics.gravity.magnitude/Mathf.Sin (2*angle));

@@ -37,14 +37,14 @@ namespace ZENVOVIK
         {
             if (ConfigSaver.CONFIG_SAVER != null)
             {
-                bool exitWhile = true;
-                while (exitWhile)
+                bool searching = true;
+                while (searching)
                 {
                     ConfigSaver.CONFIG_SAVER.parameters.selectedOufit++;
                     if (ConfigSaver.CONFIG_SAVER.parameters.selectedOufit >= outfitMaterialList.Count)
                     {
                         ConfigSaver.CONFIG_SAVER.parameters.selectedOufit = 0;
-                        exitWhile = false;
+                        searching = false;
                     }
                     else if (
                         (ConfigSaver.CONFIG_SAVER.parameters.selectedOufit == 1 &&
@@ -54,7 +54,7 @@ namespace ZENVOVIK
                         (ConfigSaver.CONFIG_SAVER.parameters.selectedOufit == 3 &&
                         ConfigSaver.CONFIG_SAVER.parameters.listOfUnlockedProperties[11] == 1))
                     {
-                        exitWhile = false;
+                        searching = false;
                     }
                 }
 

@@ -1983,7 +1983,7 @@ namespace ZENVOVIK
 
 						if(JetPack)
 						{
-							bool tmpBool = false;
+							bool airborne = false;
 							if(JetPackEnabled && !Swimming)
 							{
 								if(actionForward && weaponState !=cWeaponState.armed)
@@ -2024,7 +2024,7 @@ namespace ZENVOVIK
 										pedBaseRotation.x = 0f;
 									}
 								}
-								tmpBool = true;
+								airborne = true;
 
 							}
 							else
@@ -2047,14 +2047,14 @@ namespace ZENVOVIK
 							{
 								if(hit.distance > 4)
 								{
-									tmpBool = true; 
+									airborne = true; 
 								}
 							}
 
 
 
 
-							if(tmpBool)
+							if(airborne)
 							{
 								if( weaponState==cWeaponState.armed && !CurrentWeapon.inUse)
 								{

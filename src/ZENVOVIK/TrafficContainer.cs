@@ -1,6 +1,6 @@
 /*
  * One traffic lane: impostor cars driven round a closed route, the children (waypoints, in order)
- * of the scene object named containerName; flag true drives it in reverse order. One car per
+ * of the scene object named containerName; reverse true drives it in reverse order. One car per
  * prefab (at most one per waypoint), spaced evenly. Cars taken over by a real car or switched off
  * (blown up) are left where they are.
  */
@@ -18,13 +18,13 @@ namespace ZENVOVIK
         private float routeLength;
         private float stopTimer;
 
-        public TrafficContainer(string containerName, List<GameObject> impostorPrefabs, bool flag)
+        public TrafficContainer(string containerName, List<GameObject> impostorPrefabs, bool reverse)
         {
             foreach (Transform waypoint in GameObject.Find(containerName).transform)
             {
                 route.Add(waypoint.position);
             }
-            if (flag)
+            if (reverse)
             {
                 route.Reverse();
             }
