@@ -6,6 +6,7 @@
  * minimap camera's rotation.
  */
 using UnityEngine;
+using ZENVOVIK;
 
 public class IconManager : MonoBehaviour {
 
@@ -52,7 +53,7 @@ public class IconManager : MonoBehaviour {
 
                     float distance = Vector3.Distance(m_OriginalPosition[i], playerPosition);
 
-                    if (distance < 130)
+                    if (distance < Constant.ICON_DISTANCE)
                     {
                        
                         // Mission icons snap to their parent's x and z and record that spot as
@@ -72,7 +73,7 @@ public class IconManager : MonoBehaviour {
                         // the distance of 200 exceeds 130 and the direction is (1, 0, 0), so the
                         // icon moves to (130, current y, 0).
                         Vector3 newPosDirection = (m_OriginalPosition[i] - playerPosition).normalized;
-                        Vector3 newPos = mainChar.position + (130 * newPosDirection);
+                        Vector3 newPos = mainChar.position + (Constant.ICON_DISTANCE * newPosDirection);
                         newPos.y = m_Icons[i].position.y;
                        
 

@@ -167,7 +167,7 @@ namespace ZENVOVIK {
             {
                 textMesh.GetComponent<Renderer>().material.color = Color.yellow;
                 // MISSION_A, MISSION_B, etc.
-                textMesh.text = ((char)(65 + index - 1)).ToString();
+                textMesh.text = ((char)('A' + index - 1)).ToString();
                 textMesh.fontStyle = FontStyle.Bold;
                 textMesh.color = Color.blue;
             }
@@ -240,7 +240,7 @@ namespace ZENVOVIK {
                                 Transform mainTransform = MainManager.MAIN_MANAGER.mainCharacter.transform;
                                 Vector3 playerVector3 = mainTransform.position;
                                 playerVector3.y = transform.position.y;
-                                if (Vector3.Distance(transform.position, playerVector3) < 130f)
+                                if (Vector3.Distance(transform.position, playerVector3) < Constant.ICON_DISTANCE)
                                 {
                                     Vector3 indicatorPosition = transform.position;
                                     indicatorPosition.y = indicator.transform.position.y;
@@ -249,7 +249,7 @@ namespace ZENVOVIK {
                                 else
                                 {
                                     Vector3 resultingForce = (transform.position - mainTransform.position).normalized;
-                                    Vector3 indicatorPosition = mainTransform.position + (130f * resultingForce);
+                                    Vector3 indicatorPosition = mainTransform.position + (Constant.ICON_DISTANCE * resultingForce);
                                     indicatorPosition.y = indicator.transform.position.y;
                                     indicator.transform.position = indicatorPosition;
                                 }

@@ -359,7 +359,7 @@ namespace ZENVOVIK
             {
 				m_BulletHitCount++;
 
-				if (m_BulletHitCount >= 10)
+				if (m_BulletHitCount >= Constant.MAX_VEHICLE_DAMAGE)
                 {
 					m_Explosion.Spawn(transform.position);
 					DisableOnDamage();

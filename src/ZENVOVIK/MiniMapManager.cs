@@ -125,10 +125,10 @@ namespace ZENVOVIK
 						// Depending on the case enable or disable indicators
 						if (mustToDisable)
 						{
-							if (specialObjectIndicatorList[i].transform.position != 99999f*Vector3.one)
+							if (specialObjectIndicatorList[i].transform.position != BasicDefines.TOO_FAR_POSITION)
 							{
 								// Set it away
-								specialObjectIndicatorList[i].transform.position = 99999f*Vector3.one;
+								specialObjectIndicatorList[i].transform.position = BasicDefines.TOO_FAR_POSITION;
 							}
 						}
 						else
