@@ -33,9 +33,7 @@ public class CharacterSetUp : MonoBehaviour
         int index = 0;
         while (index < pullfrom)
         {
-            Transform source = person.transform.GetChild(0);
-
-            Transform index_transform_source = source;
+            Transform index_transform_source = person.transform.GetChild(0);
 
             string index_transform_source_name = "";
             if (index_transform_source)

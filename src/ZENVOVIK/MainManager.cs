@@ -462,9 +462,6 @@ namespace ZENVOVIK
 			{
 				IronSource.Agent.showRewardedVideo();
 			}
-			else
-			{
-			}
 		}
 		#endregion ironsource
 	}

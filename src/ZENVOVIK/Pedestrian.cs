@@ -214,13 +214,11 @@ namespace ZENVOVIK
 		[SerializeField] private float m_FlyBoostSpeed = 0f;
 		[SerializeField] private GameObject m_FlyEffect;
 
-		private float m_CurrentFlySpeed = default(float);
+		private float m_CurrentFlySpeed = 0f;
 		private bool m_isFlying = false;
 
 		private Transform m_MainCamera;
 		private SuperHero m_SuperHero = null;
-
-		private bool attackingvar;
 
 		void Start ()
 		{
@@ -672,7 +670,7 @@ namespace ZENVOVIK
 							{
 								if(AICanShoot)
 								{
-									AIState = cAIState.killing;;
+									AIState = cAIState.killing;
 								}
 								else
 								{

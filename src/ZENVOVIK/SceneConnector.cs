@@ -56,7 +56,7 @@ namespace ZENVOVIK
                 int newWidth = 1024;
                 float aspectRatio = (16.0f / 9.0f);
 
-                Screen.SetResolution(newWidth, (int)((float)newWidth / aspectRatio), true);
+                Screen.SetResolution(newWidth, (int)(newWidth / aspectRatio), true);
             }
 
             LoadingBG = BasicFunctions.GetTransformInChildsByName(this.transform, "LoadingBG").GetComponent<CartoonImage2D>();
